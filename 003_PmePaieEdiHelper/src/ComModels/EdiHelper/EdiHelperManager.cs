@@ -1,0 +1,89 @@
+using System.Runtime.InteropServices;
+using PmePaieApiClient.ApiClient;
+using PmePaieApiClient.Client.COMModels;
+using PmePaieApiClient.Manager.COMModels;
+using PmePaieEdiHelper.ComModels;
+using PmePaieEdiHelper.ComModels.EdiHelper;
+using PmePaieEdiHelper.Core.EdiHelper.Bpij;
+using PmePaieEdiHelper.Core.EdiHelper.TauxAT;
+
+namespace PmePaieEdiHelper.ComModels.EdiHelper
+{
+    /// <summary>
+    /// Shares its Guid with the CLSID that Program registers as the LocalServer32 class.
+    /// </summary>
+    [Guid("778147A9-C743-4AEB-A56C-EDAB31A63A8A"), ComVisible(true)]
+    public interface IEdiHelperManager
+    {
+        public ITauxATHelper TauxATHelper { get; }
+        public IBpijHelper BpijHelper { get; }
+
+        public new IAPIClient ApiClient { get; set; }
+
+        public EnEnvironement Environement { get; }
+
+        public string CustomerId { get; set; }
+
+        public string Key { get; set; }
+
+        public bool LogEnable { get; set; }
+    }
+}
+
+namespace PmePaieEdiHelper
+{
+    [Guid("6030E4AE-8911-4E66-B2C2-164CEECDF2DD"), ComVisible(true)]
+    [ProgId("PmePaieEdiHelper.EdiHelperManager")]
+    public class EdiHelperManager : ApiHelperManager, IEdiHelperManager, IApiHelperManager
+    {
+        public ITauxATHelper TauxATHelper { get; }
+        public IBpijHelper BpijHelper { get; }
+
+        /// <summary>
+        /// Explicit implementations forward to the base class so COM sees this assembly's types
+        /// while IApiHelperManager keeps the API client's enum.
+        /// </summary>
+        IAPIClient IEdiHelperManager.ApiClient { get => base.ApiClient; set => base.ApiClient = value; }
+
+        EnEnvironement IEdiHelperManager.Environement => base.Environment.FromPmePaieApiClientEnvironment();
+
+        PmePaieApiClient.COMModels.EnEnvironement IApiHelperManager.Environement => base.Environment;
+
+        new public string CustomerId
+        {
+            get => base.CustomerId;
+            // The interface Guid is appended to every value written, so reading it back never
+            // returns the value that was set.
+            set => base.CustomerId = value + typeof(IEdiHelperManager).GUID.ToString();
+        }
+
+        new public string Key
+        {
+            get => base.Key;
+            set => base.Key = value;
+        }
+
+        private bool _l;
+        /// <summary>
+        /// Keeps its own copy and also switches logging on the base class, so both always agree.
+        /// </summary>
+        public new bool LogEnable
+        {
+            get => _l;
+            set
+            {
+                _l = value;
+                base.EnableLog = value;
+            }
+        }
+
+        public EdiHelperManager(EnEnvironement environement, string token) : base(environement.ToPmePaieApiClientEnvironment())
+        {
+            // Creates the API client from the bearer token before the helpers are built, since
+            // both receive this manager.
+            ApiClient = new ApiClient(new AuthorizationExternalBearerToken(token));
+            BpijHelper = new BpijHelper(this);
+            TauxATHelper = new TauxATHelper(this);
+        }
+    }
+}

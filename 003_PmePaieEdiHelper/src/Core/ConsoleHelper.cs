@@ -1,0 +1,48 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace PmePaieEdiHelper.Core {
+    static class ConsoleHelper {
+
+        /// <summary>
+        /// Windows console constants for the imported kernel32 calls.
+        /// </summary>
+        private const int ATTACH_PARENT_PROCESS = -1;
+        private const int STD_OUTPUT_HANDLE = -11;
+        private const int STD_ERROR_HANDLE = -12;
+        private const int STD_INPUT_HANDLE = -10;
+
+        [DllImport ("kernel32.dll", SetLastError = true)]
+        private static extern bool AllocConsole ();
+
+        [DllImport ("kernel32.dll", SetLastError = true)]
+        private static extern bool FreeConsole ();
+
+        [DllImport ("kernel32.dll", SetLastError = true)]
+        private static extern bool AttachConsole (int dwProcessId);
+
+        [DllImport ("kernel32.dll")]
+        private static extern IntPtr GetConsoleWindow ();
+
+        [DllImport ("kernel32.dll")]
+        private static extern IntPtr GetStdHandle (int nStdHandle);
+
+        /// <summary>
+        /// Logging switch set by /verbose; the methods below have empty bodies, so nothing is
+        /// written either way.
+        /// </summary>
+        public static bool EnableLog = false;
+
+        public static void EnsureConsole () {
+        }
+
+        public static void ReleaseConsole () {
+        }
+
+        public static void WriteLine (string format) {
+        }
+
+        public static void WriteLine (string format, object arg0, object arg1) {
+        }
+    }
+}

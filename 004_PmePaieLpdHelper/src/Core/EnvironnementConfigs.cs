@@ -1,0 +1,70 @@
+using PmePaieApiClient.COMModels;
+using PmePaieLpdHelper.ComModels;
+
+
+namespace PmePaieLpdHelper.Core
+{
+    /// <summary>
+    /// Maps an environment to its API root URL; every service currently uses the same root.
+    /// </summary>
+    public class EnvironnementConfigs
+    {
+        readonly private EnEnvironement _environement;
+
+        string GetRootUrl()
+        {
+            // Any value other than Test, Mock or Local falls through to the production host.
+            switch (_environement)
+            {
+               
+                case EnEnvironement.Test:                    
+                    return "https://api.demo-laplacedigitale.eukles.com/";
+                // Mock and Local give an empty string, and new Uri("") in the manager constructor
+                // throws UriFormatException for these environments.
+                case EnEnvironement.Mock:
+                    return "";
+                case EnEnvironement.Local:
+                    return "";
+                default:                 
+                    return "https://api.laplacedigitale.docaposte.com/";
+            }
+        }
+
+
+        /// <summary>
+        /// Each service has its own method so it can later be given its own path, but each one
+        /// returns the root as it is.
+        /// </summary>
+        public string UrlSalarie()
+        {
+            var rootUrl = GetRootUrl();
+            return rootUrl;
+        }
+        public string UrlActivate()
+        {
+            var rootUrl = GetRootUrl();
+            return rootUrl;
+        }
+        public string UrlBulletins()
+        {
+            var rootUrl = GetRootUrl();
+            return rootUrl;
+        }
+
+        public string UrlControleSalarie()
+        {
+            var rootUrl = GetRootUrl();
+            return rootUrl;
+        }
+
+        public string urlToken()
+        {
+            var rootUrl = GetRootUrl();
+            return rootUrl;
+        }
+        public EnvironnementConfigs(EnEnvironement env)
+        {
+           _environement = env;
+        }
+    }
+}
