@@ -227,7 +227,7 @@ namespace PmePaieApiClient.ApiClient
         /// Public methods block on .Result for COM callers; failures arrive wrapped in
         /// AggregateException.
         /// </summary>
-        public string Get(HttpClient httpClient, string Endpoint, IAPIHeader? Header, IAPIParameters? Parameters)
+        public string Get(HttpClient httpClient, string Endpoint, IAPIHeader? Header, IAPIParameters? Parameters = null)
         {
             return SendRequest(httpClient, TypeHttpRequest.Get, Endpoint, Header, Parameters, null, null).Result;
         }

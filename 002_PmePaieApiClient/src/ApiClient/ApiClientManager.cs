@@ -13,7 +13,6 @@ using PmePaieApiClient.Manager.COMModels;
 using System.Net.Http;
 using PmePaieApiClient.Helper.COMModels;
 using Polly;
-using Microsoft.Extensions.Http.Polly;
 using PmePaieApiClient.COMModels;
 
 namespace PmePaieApiClient.ApiClient
@@ -166,7 +165,7 @@ namespace PmePaieApiClient.ApiClient
             log4net.Config.BasicConfigurator.Configure();
         }
 
-        public static object? AddService<TClient, TImplementation>(string serviceName, Uri baseUri, IApiHelperManager manager, TimeSpan? timeout, IAsyncPolicy<HttpResponseMessage>? policy)
+        public static TClient AddService<TClient, TImplementation>(string serviceName, Uri baseUri, IApiHelperManager manager, TimeSpan? timeout, IAsyncPolicy<HttpResponseMessage>? policy)
             where TClient : IApiHelper
             where TImplementation : ApiHelper    // ← Le type concret doit étendre ApiHelper
         {
@@ -197,7 +196,7 @@ namespace PmePaieApiClient.ApiClient
             builder.Services.AddTransient(typeof(TClient), typeof(TImplementation));
 
             // Builds a new service provider on every call and returns a fresh TClient from it.
-            return builder.Services.BuildServiceProvider()
+            return (TClient)builder.Services.BuildServiceProvider()
                 .GetService(typeof(TClient));
         }
 

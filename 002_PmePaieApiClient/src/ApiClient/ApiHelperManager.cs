@@ -1,6 +1,7 @@
 using PmePaieApiClient.COMModels;
 using PmePaieApiClient.Manager.COMModels;
 using PmePaieApiClient.Client.COMModels;
+using PmePaieApiClient.Log;
 using System;
 using System.Net.Http;
 using System.Runtime.InteropServices;
@@ -66,6 +67,18 @@ namespace PmePaieApiClient.ApiClient
             // Namespace of the runtime type, so derived managers in other namespaces change the
             // log file name.
             ApiClientManager.Namespaces = this.GetType().Namespace;
+            // Errors reach the helpers through the static Logger; the manager takes them from the
+            // same events, so COM clients can read them after a failed call.
+            Logger.OnError += message =>
+            {
+                LastHttpErrorCode = 0;
+                LastErrorMessage = message;
+            };
+            Logger.OnWebError += e =>
+            {
+                LastHttpErrorCode = e.HttpStatusCode;
+                LastErrorMessage = e.HttpErrorMessage;
+            };
         }
 
         public void FlushLog()

@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 namespace PmePaieApiClient.ApiClient;
 
 /// <summary>
-/// All public members are empty; calling them has no effect.
+/// Console output of the COM servers' /verbose mode; the kernel32 console calls run on Windows only.
 /// </summary>
-internal static class ConsoleHelper
+public static class ConsoleHelper
 {
     [DllImport("kernel32.dll", SetLastError = true)]
     private static extern bool AllocConsole();
@@ -28,33 +28,38 @@ internal static class ConsoleHelper
     private const int STD_OUTPUT_HANDLE = -11;
     private const int STD_ERROR_HANDLE = -12;
     private const int STD_INPUT_HANDLE = -10;
-    /// <summary>
-    /// Not read by any of the shown members.
-    /// </summary>
     public static bool EnableLog = false;
+
+    private static bool IsWindows => Environment.OSVersion.Platform == PlatformID.Win32NT;
+
     /// <summary>
-    /// Does nothing; the kernel32 imports above are not called from here.
+    /// Attaches to the parent's console, or allocates one, when the process has none.
     /// </summary>
     public static void EnsureConsole()
     {
-        
+        if (IsWindows && GetConsoleWindow() == IntPtr.Zero && !AttachConsole(ATTACH_PARENT_PROCESS))
+            AllocConsole();
     }
 
     public static void ReleaseConsole()
     {
-        
+        if (IsWindows)
+            FreeConsole();
     }
 
     /// <summary>
-    /// Discards its text, so nothing written here reaches a console.
+    /// Writes to the console only when EnableLog is set.
     /// </summary>
     public static void WriteLine(string format)
     {
-        
+        if (!EnableLog)
+            return;
+        EnsureConsole();
+        Console.WriteLine(format);
     }
 
     public static void WriteLine(string format, object arg0, object arg1)
     {
-        
+        WriteLine(string.Format(format, arg0, arg1));
     }
 }

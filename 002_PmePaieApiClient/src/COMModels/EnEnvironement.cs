@@ -12,6 +12,10 @@ namespace PmePaieApiClient.COMModels
         Dev,
         PreProd,
         Prod,
-        Qa
+        Qa,
+        Test,
+        Mock,
+        Local,
+        Sandbox
     };
 }

@@ -19,7 +19,7 @@ namespace PmePaieApiClient.Client.COMModels
         /// Every verb takes the HttpClient from the caller and returns the response body as a
         /// string.
         /// </summary>
-        string Get(HttpClient httpClient, string Endpoint, IAPIHeader Header, IAPIParameters Parameters);
+        string Get(HttpClient httpClient, string Endpoint, IAPIHeader Header, IAPIParameters Parameters = null);
         /// <summary>
         /// This overload gives the response to the pagination handler so it can read the page
         /// counters.

@@ -5,7 +5,7 @@ namespace PmePaieApiClient.Core.CustomException
     /// <summary>
     /// Exception for website error
     /// </summary>
-    public class ApiClientException : Exception
+    public partial class ApiClientException : Exception
     {
         /// <summary>
         /// Values are kept in private fields and exposed through the Http* properties; Message from
