@@ -4,6 +4,7 @@ using ConnectImport.Tools;
 using ConnectImport.View;
 using System;
 using System.Windows;
+using PreRequis = ConnectImport.View.PreRequis;
 
 namespace ConnectImport
   {

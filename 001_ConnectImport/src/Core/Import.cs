@@ -152,7 +152,7 @@ namespace ConnectImport.Core
             }
                 // The password BSTR is turned into a string at the call site and freed in finally.
                 IntPtr intptrUser = Marshal.SecureStringToBSTR(UserCredential.Password);
-                string[] strArrayPassSoc = GetCnyPasswordList();
+                string[] strArrayPassSoc = importTree == null ? new string[0] : GetCnyPasswordList();
             try
             {
                 // Precedence: a scenario code wins, then the folder when no tree is held, then the

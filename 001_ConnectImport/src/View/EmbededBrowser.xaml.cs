@@ -27,9 +27,9 @@ namespace ConnectImport.View
             WebView2 webView = new WebView2();
             webView.HorizontalAlignment = HorizontalAlignment.Stretch; 
             webView.VerticalAlignment = VerticalAlignment.Stretch;
-            // Result blocks until the environment exists, so the Loaded handler can use it. Its
+            // Awaited before the control is added, so the Loaded handler can use it. Its
             // user data folder is ConnectImport under the temp path.
-            CoreWebView2Environment webViewEnv = CoreWebView2Environment.CreateAsync(null, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ConnectImport")).Result;
+            CoreWebView2Environment webViewEnv = await CoreWebView2Environment.CreateAsync(null, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ConnectImport"));
         
             webView.Loaded += async (sender, e) =>
             {

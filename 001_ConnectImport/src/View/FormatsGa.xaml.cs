@@ -39,6 +39,7 @@ namespace ConnectImport.View
         /// </summary>
         private void BtnSelectionner_Click(object sender, RoutedEventArgs e)
         {
+            ((FormatsGaViewModel)this.DataContext).selectedItem = (FormatGa)lstFormatGa.SelectedItem;
             this.DialogResult = true;
         }        
     }

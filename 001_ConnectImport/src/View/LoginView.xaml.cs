@@ -20,8 +20,8 @@ namespace ConnectImport.View
         private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
         {
             PasswordBox pb = sender as PasswordBox;
-            // This PasswordBox declares no binding, so only this handler passes the typed password
-            // on.
+            // Each change is pushed into the attached property, whose TwoWay binding updates the
+            // credential.
             PasswordBoxMVVMAttachedProperties.SetEncryptedPassword(pb, pb.SecurePassword);
         }
 

@@ -13,6 +13,7 @@ using ConnectImport.Core;
 using ConnectImport.Model;
 using ConnectImport.Tools;
 using ConnectImport.View;
+using PreRequis = ConnectImport.View.PreRequis;
 
 namespace ConnectImport.ViewModel
 {
@@ -286,6 +287,7 @@ namespace ConnectImport.ViewModel
                             preferenceCode = "";
                             preference = preferences.FirstOrDefault((x) => x.Code == "");
                         }
+                        PreferenceName = preference.Nom;
                         RaisePropertyChange("PreferenceCode");
                         RaisePropertyChange("preference");
                         RaisePropertyChange("PreferenceCode_Visibility");
@@ -543,6 +545,7 @@ namespace ConnectImport.ViewModel
                             scenarioCode = "";
                             scenario = scenarios.FirstOrDefault((x) => x.Code == "");
                         }
+                        ScenarioName = scenario.Nom;
                         // The order matters. Assigning ImportFolder rescans the folder and builds
                         // a tree, and the scenario's stored Children then replace that tree when
                         // present. The preference is applied after the folder, and
@@ -565,7 +568,7 @@ namespace ConnectImport.ViewModel
                         RaisePropertyChange("ImportTree");
                         RaisePropertyChange("scenario");
                         RaisePropertyChange("ScenarioCode_Visibility");
-                        RaisePropertyChange("Preference");
+                        RaisePropertyChange("preference");
                         IsScenarioEditable = scenario.IsEditable;
                     }
                 }
