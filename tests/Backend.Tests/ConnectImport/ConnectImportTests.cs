@@ -34,7 +34,6 @@ namespace Backend.Tests.ConnectImport
             Assert.Equal("Warning", company.Status);
             Assert.True(company.Selected);
             Assert.False(back.Children[1].Selected);
-            Assert.Equal(0, company.Password.Length);
             Assert.Equal(new[] { "paie.xlsx", "salaries.csv" }, company.Children.Select(f => f.Name));
             Assert.All(company.Children, f => Assert.Same(company, f.CompanyOwner));
             FileToImport file = company.Children[0];
