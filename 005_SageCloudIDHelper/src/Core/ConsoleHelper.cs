@@ -25,22 +25,40 @@ namespace Sage.CloudID.Helper.Core
         const int STD_ERROR_HANDLE = -12;
         const int STD_INPUT_HANDLE = -10;
 
-        /// <summary>
-        /// Logging methods here have empty bodies, so this flag and all log calls have no visible
-        /// effect.
-        /// </summary>
         public static bool EnableLog = false;
 
-        public static void EnsureConsole(){}
+        private static bool IsWindows => Environment.OSVersion.Platform == PlatformID.Win32NT;
 
-        public static void ReleaseConsole(){}
+        /// <summary>
+        /// Attaches to the parent's console, or allocates one, when the process has none; the kernel32 calls run on
+        /// Windows only.
+        /// </summary>
+        public static void EnsureConsole()
+        {
+            if (IsWindows && GetConsoleWindow() == IntPtr.Zero && !AttachConsole(ATTACH_PARENT_PROCESS))
+                AllocConsole();
+        }
 
+        public static void ReleaseConsole()
+        {
+            if (IsWindows)
+                FreeConsole();
+        }
+
+        /// <summary>
+        /// Writes to the console only when EnableLog is set.
+        /// </summary>
         public static void WriteLine(string format)
         {
+            if (!EnableLog)
+                return;
+            EnsureConsole();
+            Console.WriteLine(format);
         }
 
         public static void WriteLine(string format, object arg0, object arg1)
         {
+            WriteLine(string.Format(format, arg0, arg1));
         }
     }
 }
