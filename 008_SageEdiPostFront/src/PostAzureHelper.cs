@@ -530,7 +530,15 @@ namespace Sage.EdiPostFront
                     return false;
                 }
 
-                return GetIsAuthorized(type, customerCode);
+                if (GetIsAuthorized(type, customerCode))
+                {
+                    return true;
+                }
+                // GetIsAuthorized writes a refusal to the manager, which the caller then sets from
+                // these two.
+                exception = _manager.LastException;
+                errorMessage = _manager.LastErrorMessage;
+                return false;
             }
             catch (Exception ex)
             {

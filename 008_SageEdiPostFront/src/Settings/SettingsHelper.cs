@@ -1,6 +1,7 @@
 namespace Sage.EdiPostFront.Settings
 {
     using Newtonsoft.Json;
+    using System;
     using System.Diagnostics;
     using System.IO;
     using System.Linq;
@@ -26,8 +27,8 @@ namespace Sage.EdiPostFront.Settings
         static SettingsHelper()
         {
             // In the static constructor, so the path is fixed once per process.
-            CallingAppPath = Process.GetCurrentProcess().MainModule.FileName;
-            CallingAppDirInfo = Directory.GetParent(CallingAppPath);
+            CallingAppPath = AppDomain.CurrentDomain.BaseDirectory;
+            CallingAppDirInfo = new DirectoryInfo(CallingAppPath);
 
             /*File Watcher for the extra setting json file*/
             ExtraSettingsFileWatcher = new FileSystemWatcher()
