@@ -31,8 +31,9 @@ namespace Auth0.OidcClient
         private readonly global::IdentityModel.OidcClient.OidcClient _client;
 
         /// <summary>
-        /// The authority is https://{Domain}, or plain http for a loopback domain (the local stand-in); the browser
-        /// comes back to {authority}/callback after sign-in and sign-out.
+        /// The authority is https://{Domain}, or plain http for a loopback domain (the local stand-in), whose identity
+        /// tokens, taken straight from its token endpoint, may be unsigned; the browser comes back to
+        /// {authority}/callback after sign-in and sign-out.
         /// </summary>
         public Auth0Client(Auth0ClientOptions options)
         {
@@ -48,7 +49,8 @@ namespace Auth0.OidcClient
                 RedirectUri = authority + "/callback",
                 PostLogoutRedirectUri = authority + "/callback",
                 Flow = OidcClientOptions.AuthenticationFlow.AuthorizationCode,
-                ResponseMode = OidcClientOptions.AuthorizeResponseMode.Redirect
+                ResponseMode = OidcClientOptions.AuthorizeResponseMode.Redirect,
+                Policy = new Policy { RequireIdentityTokenSignature = !loopback }
             });
         }
 
