@@ -12,7 +12,7 @@ namespace PmePaieEdiHelper
     internal class Program
     {
         /// <summary>
-        /// Registry key of the COM server; it matches the Guid on IEdiHelperManager.
+        /// Registry key of the COM server; it matches the Guid on EdiHelper.
         /// </summary>
         private static string CLSID = "{778147A9-C743-4AEB-A56C-EDAB31A63A8A}";
         private static string APPID = "PmePaieEdiHelper.EdiHelper";

@@ -28,21 +28,34 @@ namespace PmePaieEdiHelper.Core {
         private static extern IntPtr GetStdHandle (int nStdHandle);
 
         /// <summary>
-        /// Logging switch set by /verbose; the methods below have empty bodies, so nothing is
-        /// written either way.
+        /// Logging switch set by /verbose; nothing is written while it is off.
         /// </summary>
         public static bool EnableLog = false;
 
+        private static bool IsWindows => Environment.OSVersion.Platform == PlatformID.Win32NT;
+
+        /// <summary>
+        /// Attaches to the parent's console, or allocates one, when the process has none (Windows only).
+        /// </summary>
         public static void EnsureConsole () {
+            if (IsWindows && GetConsoleWindow () == IntPtr.Zero && !AttachConsole (ATTACH_PARENT_PROCESS))
+                AllocConsole ();
         }
 
         public static void ReleaseConsole () {
+            if (IsWindows)
+                FreeConsole ();
         }
 
         public static void WriteLine (string format) {
+            if (!EnableLog)
+                return;
+            EnsureConsole ();
+            Console.WriteLine (format);
         }
 
         public static void WriteLine (string format, object arg0, object arg1) {
+            WriteLine (string.Format (format, arg0, arg1));
         }
     }
 }

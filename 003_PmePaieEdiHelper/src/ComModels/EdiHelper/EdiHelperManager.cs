@@ -7,29 +7,6 @@ using PmePaieEdiHelper.ComModels.EdiHelper;
 using PmePaieEdiHelper.Core.EdiHelper.Bpij;
 using PmePaieEdiHelper.Core.EdiHelper.TauxAT;
 
-namespace PmePaieEdiHelper.ComModels.EdiHelper
-{
-    /// <summary>
-    /// Shares its Guid with the CLSID that Program registers as the LocalServer32 class.
-    /// </summary>
-    [Guid("778147A9-C743-4AEB-A56C-EDAB31A63A8A"), ComVisible(true)]
-    public interface IEdiHelperManager
-    {
-        public ITauxATHelper TauxATHelper { get; }
-        public IBpijHelper BpijHelper { get; }
-
-        public new IAPIClient ApiClient { get; set; }
-
-        public EnEnvironement Environement { get; }
-
-        public string CustomerId { get; set; }
-
-        public string Key { get; set; }
-
-        public bool LogEnable { get; set; }
-    }
-}
-
 namespace PmePaieEdiHelper
 {
     [Guid("6030E4AE-8911-4E66-B2C2-164CEECDF2DD"), ComVisible(true)]

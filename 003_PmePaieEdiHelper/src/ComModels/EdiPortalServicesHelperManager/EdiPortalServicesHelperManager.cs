@@ -6,24 +6,6 @@ using PmePaieEdiHelper.ComModels.EdiPortalServicesHelper;
 using PmePaieEdiHelper.ComModels.EdiPortalServicesHelperManager;
 using PmePaieEdiHelper.Core.EdiPortalServiceHelper;
 
-namespace PmePaieEdiHelper.ComModels.EdiPortalServicesHelperManager
-{
-    /// <summary>
-    /// COM-visible contract of the portal services manager; the Guid must stay stable for existing
-    /// clients.
-    /// </summary>
-    [Guid("CA482F00-62FB-4682-BE94-DFCB9C55B7F4"), ComVisible(true)]
-    public interface IEdiPortalServicesHelperManager
-    {
-        public string AccessToken { get; }
-        public string NotificationEmail { get; }
-
-        public EnEnvironement Environement { get; }
-
-        public IEdiPortalServicesHelper EdiPortalServicesHelper { get; }
-    }
-}
-
 namespace PmePaieEdiHelper
 {
     [Guid("305F3490-248A-499E-8156-74BEB8AD2386"), ComVisible(true)]

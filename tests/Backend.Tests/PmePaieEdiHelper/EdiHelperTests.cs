@@ -1,0 +1,92 @@
+using PmePaieEdiHelper;
+using PmePaieEdiHelper.ComModels;
+using PmePaieEdiHelper.ComModels.EdiHelper;
+using PmePaieEdiHelper.ComModels.EdiHelper.TauxAT;
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Xunit;
+
+namespace Backend.Tests.PmePaieEdiHelper
+{
+    [Collection("stubs")]
+    public class EdiHelperTests
+    {
+        // Kept for the whole run and never finalized: an EdiHelper's finalizer ends the process
+        // (ComLifetimeManager), which at unload crashes the test host.
+        private static readonly EdiHelper edi = new EdiHelper();
+        private static readonly EdiHelper withoutToken = new EdiHelper();
+
+        static EdiHelperTests()
+        {
+            GC.SuppressFinalize(edi);
+            GC.SuppressFinalize(withoutToken);
+        }
+
+        private static IEdiHelperManager Manager => edi.CreateManager(EnEnvironement.Dev, "token-test");
+
+        private static string Read(ITauxAtResultTicket notice)
+        {
+            Stream stream = new MemoryStream(Convert.FromBase64String(notice.FileContent));
+            if (notice.Compression == CrmCompressionTauxAT.Gzip)
+                stream = new GZipStream(stream, CompressionMode.Decompress);
+            else if (notice.Compression == CrmCompressionTauxAT.Deflate)
+                stream = new DeflateStream(stream, CompressionMode.Decompress);
+            return new StreamReader(stream).ReadToEnd();
+        }
+
+        [Fact]
+        public void TauxAT_TicketPolledFromRunningToDone_NoticesReadThroughTheirCompression()
+        {
+            var helper = Manager.TauxATHelper;
+            var ticket = helper.RequestCrm("12345678900011");
+            Assert.Equal("12345678900011", ticket.Parameters.Siret);
+
+            var running = helper.GetCrm(ticket.ticketId);
+            Assert.Equal(ResultStatusTauxAT.Running, running.Status);
+            var done = helper.GetCrm(ticket.ticketId);
+            Assert.Equal(ResultStatusTauxAT.Done, done.Status);
+            Assert.Equal(ticket.ticketId, done.ticketId);
+            Assert.Equal(3, done.Count);
+            Assert.Equal("None Deflate Gzip", string.Join(" ", done.Data.Select(n => n.Compression)));
+            foreach (var notice in done.Data)
+            {
+                Assert.Equal(CrmResultatTauxAT.Disponible, notice.Resultat);
+                Assert.Equal("RG", notice.Regime);
+                Assert.Contains("SIRET 12345678900011", Read(notice));
+                Assert.Contains("fraction " + notice.Fraction, Read(notice));
+            }
+        }
+
+        [Fact]
+        public void Bpij_ListsThePeriodPerSiret_KOForMalformedOrUnknown_DownloadsByToken()
+        {
+            var helper = Manager.BpijHelper;
+            helper.SiretDeclarant = "11111111100011";
+            helper.NomDeclarant = "Martin";
+            helper.PrenomDeclarant = "Claire";
+
+            var list = helper.GetListBpij("12345678900011,123,55555555500055", new DateTime(2026, 1, 1), new DateTime(2026, 2, 28));
+
+            Assert.Equal("11111111100011", list.declarant.siret);
+            var declares = list.declarant.Declares;
+            Assert.Equal("OK KO KO", string.Join(" ", declares.Select(d => d.status)));
+            Assert.Equal(new[] { "siret invalide", "siret inconnu" }, declares.Skip(1).Select(d => d.message));
+            Assert.Equal(new[] { new DateTime(2026, 1, 5), new DateTime(2026, 2, 5) }, declares[0].bpijItems.Select(i => i.publication));
+            Assert.Contains("Publié le 05/02/2026", helper.DownloadFile(declares[0].bpijItems[1].fileToken));
+        }
+
+        [Fact]
+        public void RefusedCall_ReachesLastErrorMessageAndLastHttpErrorCode()
+        {
+            var manager = withoutToken.CreateManager(EnEnvironement.Dev, "");
+
+            Assert.Null(manager.TauxATHelper.RequestCrm("12345678900011"));
+
+            Assert.Equal(401, manager.TauxATHelper.LastHttpErrorCode);
+            Assert.Contains("401", manager.TauxATHelper.LastErrorMessage);
+            Assert.Equal(401, manager.LastHttpErrorCode);
+        }
+    }
+}
