@@ -2,12 +2,14 @@ using PmePaieEdiHelper;
 using PmePaieEdiHelper.ComModels;
 using PmePaieEdiHelper.ComModels.EdiHelper.TauxAT;
 using System;
+using System.Linq;
 using System.Threading;
 
 namespace ComClient
 {
     /// <summary>
-    /// The EdiHelper jobs: "tauxat TOKEN SIRET" and "bpij TOKEN SIRET_DECLARANT NOM PRENOM SIRETS START END".
+    /// The EdiHelper jobs: "tauxat TOKEN SIRET", "bpij TOKEN SIRET_DECLARANT NOM PRENOM SIRETS START END" and
+    /// "portal ACCESS_TOKEN NOTIFICATION_EMAIL IDDSN...".
     /// </summary>
     static class EdiHelperClient
     {
@@ -50,8 +52,20 @@ namespace ComClient
                     }
                     return Report(list != null, helper.LastErrorMessage, helper.LastHttpErrorCode);
                 }
+                case "portal":
+                {
+                    var helper = edi.CreatePortalServicesManager(EnEnvironement.Dev, values[0], values[1]).EdiPortalServicesHelper;
+                    var bilan = helper.GetDeclarationStatusesInfo(values.Skip(2).ToArray());
+                    if (bilan != null)
+                    {
+                        Console.WriteLine($"{bilan.BilanToDisplay}\nLastModificationDateTime: {bilan.LastModificationDateTime:s}");
+                        foreach (var save in bilan.BilanToSave)
+                            Console.WriteLine($"SIREN {save.Siren} NIC {save.Nic} calcul {save.DateCalcul}: {save.Bilan}");
+                    }
+                    return Report(bilan != null, helper.LastErrorMessage, helper.LastHttpErrorCode);
+                }
                 default:
-                    Console.WriteLine("jobs: tauxat, bpij (see README)");
+                    Console.WriteLine("jobs: tauxat, bpij, portal (see README)");
                     return 1;
             }
         }

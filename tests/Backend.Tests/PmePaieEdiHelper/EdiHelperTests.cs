@@ -1,11 +1,14 @@
 using PmePaieEdiHelper;
 using PmePaieEdiHelper.ComModels;
+using Newtonsoft.Json.Linq;
 using PmePaieEdiHelper.ComModels.EdiHelper;
 using PmePaieEdiHelper.ComModels.EdiHelper.TauxAT;
+using PmePaieEdiHelper.ComModels.EdiPortalServicesHelper;
 using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using Xunit;
 
 namespace Backend.Tests.PmePaieEdiHelper
@@ -25,6 +28,10 @@ namespace Backend.Tests.PmePaieEdiHelper
         }
 
         private static IEdiHelperManager Manager => edi.CreateManager(EnEnvironement.Dev, "token-test");
+
+        private static IEdiPortalServicesHelper Portal => edi.CreatePortalServicesManager(EnEnvironement.Dev, "access-test", "paie@example.com").EdiPortalServicesHelper;
+
+        private static JToken[] Shown(IDeclarationBilan bilan) => JObject.Parse(bilan.BilanToDisplay).SelectTokens("Bilans[0].StatusDetails.StatusDetail[*]").ToArray();
 
         private static string Read(ITauxAtResultTicket notice)
         {
@@ -87,6 +94,42 @@ namespace Backend.Tests.PmePaieEdiHelper
             Assert.Equal(401, manager.TauxATHelper.LastHttpErrorCode);
             Assert.Contains("401", manager.TauxATHelper.LastErrorMessage);
             Assert.Equal(401, manager.LastHttpErrorCode);
+        }
+
+        [Fact]
+        public void Portal_ShowsAnoKoReports_SavesThe117OkAssessment_KeepsTheLatestStamp()
+        {
+            var bilan = Portal.GetDeclarationStatusesInfo(new[] { "1001", "9999" });
+
+            // 20 OK, 121 KO (kept on ANO only) and 117 OK are not shown; the unknown id brings nothing.
+            Assert.Equal("11 93", string.Join(" ", Shown(bilan).Select(d => (string)d["CodeBilan"])));
+            Assert.Equal(new DateTime(2026, 2, 12, 16, 45, 0), bilan.LastModificationDateTime);
+            var saved = Assert.Single(bilan.BilanToSave);
+            Assert.Equal(("123456789", "00011", "2026-02-15"), (saved.Siren, saved.Nic, saved.DateCalcul));
+            Assert.Contains("<SIREN>123456789</SIREN>", saved.Bilan);
+        }
+
+        [Fact]
+        public void Portal_NEOResReportRenderedWithItsLabels()
+        {
+            var bilan = Portal.GetDeclarationStatusesInfo(new[] { "1002" });
+
+            var html = Encoding.UTF8.GetString(Convert.FromBase64String((string)Shown(bilan)[0]["AssesmentDocument"]["BilanBrut"]));
+            Assert.Contains("Déclaration rejetée", html);
+            Assert.Contains("<td>Bloquante</td>", html);
+            Assert.Contains("<td>NIR invalide</td>", html);
+            Assert.Equal("130", (string)Shown(bilan)[1]["CodeBilan"]);
+        }
+
+        [Fact]
+        public void Portal_MissingAccessToken_SoapFaultReachesLastError()
+        {
+            var helper = withoutToken.CreatePortalServicesManager(EnEnvironement.Dev, "", "paie@example.com").EdiPortalServicesHelper;
+
+            Assert.Null(helper.GetDeclarationStatusesInfo(new[] { "1001" }));
+
+            Assert.Equal(500, helper.LastHttpErrorCode);
+            Assert.Contains("Jeton d'accès manquant", helper.LastErrorMessage);
         }
     }
 }

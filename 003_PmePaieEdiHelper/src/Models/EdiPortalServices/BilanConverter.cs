@@ -40,7 +40,7 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
                     if (NeoResTeste != null && String.Equals (NeoResTeste.Value<string> (), "True", StringComparison.CurrentCultureIgnoreCase)) {
                         // The stylesheet and transcoding file are looked up next to the
                         // executable, not in the working directory.
-                        var dossier = Path.GetDirectoryName (System.Diagnostics.Process.GetCurrentProcess ().MainModule.FileName);
+                        var dossier = AppDomain.CurrentDomain.BaseDirectory;
                         var neoRes = rapport.SelectToken ("BilanBrut");
 
                         // The JSON form of BilanBrut is turned back into XML so it can feed the

@@ -67,9 +67,7 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices {
 
             if (xmlNodesAno != null) {
                 foreach (var xmlNode in xmlNodesAno) {
-                    // The path starts with "//", so it searches the whole document the node
-                    // belongs to, not only this node.
-                    XmlNode modificationStamp = xmlNode.SelectSingleNode ("//StatusDetail/ModificationStamp");
+                    XmlNode modificationStamp = xmlNode.SelectSingleNode ("ModificationStamp");
                     if (modificationStamp != null) {
                         // Throws if the stamp text is not a parseable date.
                         DateTime resultModificationStamp = DateTime.Parse (modificationStamp.InnerText);
