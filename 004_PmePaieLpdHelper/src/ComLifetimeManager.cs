@@ -1,3 +1,4 @@
+using PmePaieApiClient.ApiClient;
 using PmePaieLpdHelper.Core;
 using System;
 

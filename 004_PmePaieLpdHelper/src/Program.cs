@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
 using Microsoft.Win32;
+using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.COMModels;
 using PmePaieLpdHelper.Core;
 

@@ -19,12 +19,12 @@ namespace PmePaieLpdHelper.Core
                
                 case EnEnvironement.Test:                    
                     return "https://api.demo-laplacedigitale.eukles.com/";
-                // Mock and Local give an empty string, and new Uri("") in the manager constructor
-                // throws UriFormatException for these environments.
+                // Mock gives an empty string, and new Uri("") in the manager constructor throws
+                // UriFormatException for it. Local is this machine.
                 case EnEnvironement.Mock:
                     return "";
                 case EnEnvironement.Local:
-                    return "";
+                    return "http://127.0.0.1:3000/";
                 default:                 
                     return "https://api.laplacedigitale.docaposte.com/";
             }

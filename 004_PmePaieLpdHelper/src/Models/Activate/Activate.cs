@@ -1,13 +1,17 @@
+using PmePaieLpdHelper.ComModels.Activate;
 using System;
+using System.Runtime.InteropServices;
 
 namespace PmePaieLpdHelper.Models.Activate
 {
     [Serializable]
-    public class Activate
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class Activate : IActivate
     {
         /// <summary>
-        /// No setter, so the value is never assigned and stays null.
+        /// Activation key given with the subscription.
         /// </summary>
-        public string activationKey { get; }
+        public string activationKey { get; set; }
     }
 }

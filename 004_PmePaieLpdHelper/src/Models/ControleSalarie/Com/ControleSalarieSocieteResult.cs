@@ -125,4 +125,20 @@ namespace PmePaieLpdHelper.Models.ControleSalarie.Com
 
 
     }
+
+    [Serializable]
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class ControleSalarieAnomalieResult : IControleSalarieAnomalieResponse
+    {
+        public String nomChamp { get; set; }
+
+        public String champManquant { get; set; }
+
+        public String champInvalide { get; set; }
+
+        public String champInvalideDetail { get; set; }
+
+        public String doublon { get; set; }
+    }
 }
