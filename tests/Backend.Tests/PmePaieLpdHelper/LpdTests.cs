@@ -1,0 +1,189 @@
+using Microsoft.Win32;
+using PmePaieApiClient.COMModels;
+using PmePaieLpdHelper;
+using PmePaieLpdHelper.ComModels;
+using PmePaieLpdHelper.ComModels.Activate;
+using PmePaieLpdHelper.Models.Activate;
+using PmePaieLpdHelper.Models.Bulletin.Com;
+using PmePaieLpdHelper.Models.Salarie;
+using PmePaieLpdHelper.Models.Salarie.Com;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+namespace Backend.Tests.PmePaieLpdHelper
+{
+    [Collection("stubs")]
+    public class LpdTests : IDisposable
+    {
+        // Every Lpd stays referenced for the whole run: its finalizer ends the process.
+        private static readonly List<Lpd> kept = new List<Lpd>();
+
+        /// <summary>
+        /// Once a test is done, its Lpd finalizers are dropped: run at the domain's unload, their
+        /// Environment.Exit would crash the test host.
+        /// </summary>
+        public void Dispose() => kept.ForEach(GC.SuppressFinalize);
+        private static readonly HttpClient stub = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:3000/") };
+
+        private static ILdpHelperManager Manager(string apiKey = "", string token = "")
+        {
+            var lpd = new Lpd();
+            kept.Add(lpd);
+            var manager = lpd.CreateManager(EnEnvironement.Local, token);
+            manager.ApiKey = apiKey;
+            return manager;
+        }
+
+        /// <summary>
+        /// Registers a subscription through the stand-in's own route, as the purchase would.
+        /// </summary>
+        private static string Register()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            stub.PostAsync("stub/lpd/subscriptions", new StringContent($"{{\"subscriptionId\":\"{id}\",\"activationKey\":\"key-{id}\"}}", Encoding.UTF8, "application/json"))
+                .Result.EnsureSuccessStatusCode();
+            return id;
+        }
+
+        private static (IActivateResponse response, ILdpHelperManager manager) Activate(string subscription, string key)
+        {
+            var manager = Manager();
+            manager.subscription_id = subscription;
+            return (manager.activateHelper.Activation(new Activate { activationKey = key }), manager);
+        }
+
+        private static ILdpHelperManager Activated()
+        {
+            string id = Register();
+            var response = Activate(id, "key-" + id).response;
+            return Manager(response.apiKey, response.token);
+        }
+
+        private static SalarieItem Salarie(string identifier, string email) =>
+            new SalarieItem { identifier = identifier, firstName = "Jean", lastName = "Martin", email = email, active = true, sendingMode = "DIGIPOSTE" };
+
+        [Fact]
+        public void Activation_ReturnsApiKeyAndToken()
+        {
+            string id = Register();
+            var response = Activate(id, "key-" + id).response;
+            Assert.False(string.IsNullOrEmpty(response.apiKey));
+            Assert.False(string.IsNullOrEmpty(response.token));
+        }
+
+        [Fact]
+        public void GetNewToken_ReturnsAnotherToken()
+        {
+            var manager = Activated();
+            string token = manager.tokenHelper.GetNewToken();
+            Assert.False(string.IsNullOrEmpty(token));
+            Assert.NotEqual(manager.token, token);
+        }
+
+        [Fact]
+        public void SynchroniseSalarie_ReturnsRequestId()
+        {
+            var societe = new SalarieSociete();
+            societe.AddItem("12345678900012", Salarie("M1", "m1@example.com"));
+            Assert.False(string.IsNullOrEmpty(Activated().salarieHelper.SynchroniseSalarie(societe)));
+        }
+
+        [Fact]
+        public void MakeControleSalarie_PollsUntilDoneAndWalksAnomalies()
+        {
+            var manager = Activated();
+            var societe = new SalarieSociete();
+            societe.AddItem("12345678900012", Salarie("M1", "m1@example.com"));
+            societe.AddItem("12345678900012", Salarie("M2", "not-an-email"));
+            manager.request_id = manager.salarieHelper.SynchroniseSalarie(societe);
+
+            var result = manager.controleSalarieHelper.MakeControleSalarie();
+
+            Assert.Equal("DONE", result.statut);
+            Assert.Equal(1, result.GetNbCompanies());
+            Assert.Equal("false", result.GetSuccessCompanie(0));
+            Assert.Equal(1, result.GetNbEmployees(0));
+            Assert.Equal("M2", result.GetMatriculeSalarieEnAnomalie(0, 0));
+            Assert.StartsWith("email", result.GetAnomalieSalarieEnAnomalie(0, 0, 0));
+        }
+
+        [Fact]
+        public void EnvoiBulletins_ZipsCompagnonBesideThePayslips()
+        {
+            string parent = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string folder = Directory.CreateDirectory(Path.Combine(parent, "bs")).FullName;
+            File.WriteAllText(Path.Combine(folder, "M1.pdf"), "bulletin");
+            var manager = Activated();
+            manager.Chemin_bulletins = folder;
+            var bulletin = new Bulletin { nameGroup = "G", period = "202601" };
+            bulletin.AddDocument("12345678900012", new BulletinsDocument { fileName = "M1.pdf", typeDocument = "BS", refNumber = "M1", lastName = "Martin", firstName = "Jean" });
+
+            Assert.False(string.IsNullOrEmpty(manager.bulletinsHelper.EnvoiBulletins(bulletin)));
+            Assert.Contains("\"fileName\":\"M1.pdf\"", File.ReadAllText(Path.Combine(folder, "COMPAGNON.json")));
+            Assert.Empty(Directory.GetFiles(parent));
+
+            bulletin.AddDocument("12345678900012", new BulletinsDocument { fileName = "M2.pdf" });
+            Assert.Null(manager.bulletinsHelper.EnvoiBulletins(bulletin));
+            Assert.Equal(400, manager.bulletinsHelper.LastHttpErrorCode);
+            Assert.Contains("M2.pdf", manager.bulletinsHelper.LastErrorMessage);
+        }
+
+        [Fact]
+        public void Activation_IsRefusedUnlessRegisteredWithItsKey()
+        {
+            string id = Register();
+            foreach (var (subscription, key) in new[] { (Guid.NewGuid().ToString("N"), "key"), (id, "wrong-key") })
+            {
+                var (response, manager) = Activate(subscription, key);
+                Assert.Null(response);
+                Assert.Equal(401, manager.activateHelper.LastHttpErrorCode);
+                Assert.Equal(401, manager.LastHttpErrorCode);
+            }
+        }
+
+        [Fact]
+        public void WrongApiKey_ReachesLastErrorMessageAndCode()
+        {
+            var manager = Activated();
+            manager.ApiKey = "wrong";
+            Assert.Null(manager.tokenHelper.GetNewToken());
+            Assert.Equal(401, manager.tokenHelper.LastHttpErrorCode);
+            Assert.Contains("401", manager.tokenHelper.LastErrorMessage);
+            Assert.Equal(401, manager.LastHttpErrorCode);
+            Assert.Contains("401", manager.LastErrorMessage);
+        }
+
+        [Fact]
+        public void Exe_RegistersAndUnregistersWithVerboseMessages()
+        {
+            string key = @"CLSID\{CB488E23-B08F-4AC4-8D68-C8CD6F3D405E}\LocalServer32";
+            Assert.Equal("Enregistrement COM...\nEnregistrement terminé.\n", RunExe("/register /verbose"));
+            using (var server = Registry.ClassesRoot.OpenSubKey(key))
+                Assert.NotNull(server?.GetValue(null));
+            Assert.Equal("Suppression des clés COM...\nDésenregistrement terminé.\n", RunExe("/unregister /verbose"));
+            Assert.Null(Registry.ClassesRoot.OpenSubKey(key));
+        }
+
+        private static string RunExe(string args)
+        {
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PmePaieLpdHelper.exe")}\" {args}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                StandardOutputEncoding = Encoding.UTF8,
+            };
+            start.EnvironmentVariables["LANG"] = "C.UTF-8";
+            using (var process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+    }
+}
