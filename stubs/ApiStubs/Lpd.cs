@@ -19,8 +19,9 @@ public static class Lpd
     }
 
     static readonly ConcurrentDictionary<string, string> subscriptions = new();
-    // bearer token -> API key it was handed out with
-    static readonly ConcurrentDictionary<string, string> tokens = new();
+    // bearer token -> API key it was handed out with, and its end of validity
+    static readonly ConcurrentDictionary<string, (string apiKey, DateTime end)> tokens = new();
+    const int tokenSeconds = 3600;
     static readonly ConcurrentDictionary<string, Salaries> directories = new();
     static readonly string[] requiredFields = ["identifier", "firstName", "lastName", "sendingMode"];
     static readonly string[] sendingModes = ["DIGIPOSTE", "MAILEVA", "PRINT"];
@@ -43,7 +44,7 @@ public static class Lpd
         });
 
         app.MapGet("/interco/token", (HttpRequest request) =>
-            ApiKey(request) is string apiKey ? Results.Json(new { idToken = NewToken(apiKey), expire = 3600 }) : Refused());
+            ApiKey(request) is string apiKey ? Results.Json(new { idToken = NewToken(apiKey), expire = tokenSeconds }) : Refused());
 
         app.MapPut("/interco/annuaire-salaries", async (HttpRequest request) =>
         {
@@ -81,11 +82,11 @@ public static class Lpd
                 var lot = JsonNode.Parse(manifest.Open());
                 var missing = (lot?["companies"]?.AsArray() ?? throw new InvalidDataException("companies absent de COMPAGNON.json"))
                     .SelectMany(c => c?["documents"]?.AsArray() ?? [])
-                    .Select(d => (string?)d?["fileName"])
+                    .Select(d => (string?)d?["fileName"] ?? "")
                     .FirstOrDefault(f => !names.Contains(f));
                 if (missing != null)
                     throw new InvalidDataException($"fichier absent du zip : {missing}");
-                return Results.Json(new { statut = "OK", request_id = Guid.NewGuid().ToString(), value = form!["filename"].ToString() });
+                return Results.Json(new { statut = "OK", request_id = Guid.NewGuid().ToString() });
             }
             catch (Exception e) when (e is FormatException or InvalidDataException or System.Text.Json.JsonException)
             {
@@ -100,18 +101,18 @@ public static class Lpd
     static string NewToken(string apiKey)
     {
         string token = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
-        tokens[token] = apiKey;
+        tokens[token] = (apiKey, DateTime.UtcNow.AddSeconds(tokenSeconds));
         return token;
     }
 
     /// <summary>
-    /// The API key of the call when both it and the bearer token were handed out together, else null.
+    /// The API key of the call when both it and an unexpired bearer token were handed out together, else null.
     /// </summary>
     static string? ApiKey(HttpRequest request)
     {
         string apiKey = request.Headers["X-Gravitee-Api-Key"].ToString();
         string auth = request.Headers.Authorization.ToString();
-        return auth.StartsWith("Bearer ") && tokens.TryGetValue(auth[7..], out var key) && key == apiKey ? key : null;
+        return auth.StartsWith("Bearer ") && tokens.TryGetValue(auth[7..], out var t) && t.apiKey == apiKey && t.end > DateTime.UtcNow ? apiKey : null;
     }
 
     /// <summary>
