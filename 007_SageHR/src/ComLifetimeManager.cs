@@ -1,4 +1,5 @@
 using System;
+using PmePaieApiClient.ApiClient;
 using Sage.HR.Core;
 
 namespace Sage.HR

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Win32;
+using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.Core.CustomException;
 using PmePaieApiClient.Log;
 using Sage.HR.Core;

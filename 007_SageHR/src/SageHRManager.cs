@@ -133,6 +133,8 @@ namespace Sage.HR
             }
 
             base.ApiClient = new PmePaieApiClient.ApiClient.ApiClient(new AuthorizationExternalBearerToken(token));
+            // The helpers copy AccessToken into the bearer before most calls.
+            AccessToken = token;
 
             // Org, bridge and document services use a one-hour timeout with the bridge retry
             // policies; ERM uses ten seconds with its own policies.

@@ -1,13 +1,8 @@
 using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.Client.COMModels;
 using PmePaieApiClient.Helper.COMModels;
-using PmePaieApiClient.Helper.Com;
-using PmePaieApiClient.Helper.ApiClient;
-using PmePaieApiClient.Helper.Exceptions;
 using PmePaieApiClient.Manager.COMModels;
-using PmePaieApiClient.Manager.Exceptions;
 using Sage.HR.Core.Extensions;
-using Sage.HR.Core.OrgServices.Definitions;
 using Sage.HR.Models.ConnectedBridge.Api;
 using Sage.HR.Models.OrgService.Api;
 using Sage.HR.Models.OrgService.Com;

@@ -1,10 +1,7 @@
 using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.Client.COMModels;
 using PmePaieApiClient.Helper.COMModels;
-using PmePaieApiClient.Helper.Com;
-using PmePaieApiClient.Helper.Exceptions;
 using PmePaieApiClient.Manager.COMModels;
-using PmePaieApiClient.Manager.Exceptions;
 using Sage.HR.Core;
 using Sage.HR.Core.Extensions;
 using Sage.HR.Models.PayrollDomainServices;
@@ -15,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using PmePaieApiClient.Helper.ApiClient;
 
 namespace Sage.HR.Core.PayrollDomainServices
 {

@@ -45,6 +45,24 @@ namespace Sage.HR.Models.Erm.Api
         public object DeletedBy { get; set; }
     }
 
+    public class EmployeeResponseAddress
+    {
+        public string Id { get; set; }
+        public AddressType[] AddressTypes { get; set; }
+        public string AddressLine1 { get; set; }
+        public string AddressLine2 { get; set; }
+        public string City { get; set; }
+        public string PostCode { get; set; }
+        public string CountryCode { get; set; }
+    }
+
+    /// <summary>
+    /// Bank accounts are received but none of their fields is read.
+    /// </summary>
+    public class EmployeeResponseBankaccount
+    {
+    }
+
     public class EmployeeResponseGender
     {
         public string Id { get; set; }

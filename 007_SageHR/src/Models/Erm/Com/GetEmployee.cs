@@ -48,6 +48,16 @@ namespace Sage.HR.Models.Erm.Com
         public string MaritalStatus { get; set; }
     }
 
+    public class GetEmployeeAddress : IGetEmployeeAddress
+    {
+        public string Id { get; set; }
+        public string AddressLine1 { get; set; }
+        public string AddressLine2 { get; set; }
+        public string City { get; set; }
+        public string PostCode { get; set; }
+        public string CountryCode { get; set; }
+    }
+
     public class GetEmployeePhoneNumber : IGetEmployeePhoneNumber
     {
         public string Id { get; set; }

@@ -22,6 +22,28 @@ namespace Sage.HR.Models.Erm.Com
         public string Number { get; set; }
     }
 
+    public class PostEmployeeAddress : IPostEmployeeAddress
+    {
+        public string Id { get; set; }
+        public string AddressLine1 { get; set; }
+        public string AddressLine2 { get; set; }
+        public string City { get; set; }
+        public string PostCode { get; set; }
+        public string CountryCode { get; set; }
+    }
+
+    public class PostEmployeeEmailAddress : IPostEmployeeEmailAddress
+    {
+        public string Id { get; set; }
+        public string EmailAddress { get; set; }
+    }
+
+    public class PostEmployeeExernal : IPostEmployeeExternal
+    {
+        public string Id { get; set; }
+        public string Source { get; set; }
+    }
+
     /// <summary>
     /// Exposed the same way as GetEmployee: COM clients see only the members of IPostEmployee.
     /// </summary>

@@ -1,0 +1,161 @@
+using PmePaieApiClient.COMModels;
+using Sage.HR.ComModels;
+using Sage.HR.Core.Extensions;
+using Sage.HR.Models.Erm.Api;
+using Sage.HR.Models.Erm.Com;
+using Sage.HR.Models.PayrollDomainServices.Com;
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Backend.Tests.HR
+{
+    [Collection("stubs")]
+    public class SageHRTests
+    {
+        // Kept for the whole run and never finalized: a SageHR's finalizer ends the process
+        // (ComLifetimeManager). A SageHR keeps its first manager, so the refused calls get their own.
+        private static readonly Sage.HR.SageHR hr = new Sage.HR.SageHR();
+        private static readonly Sage.HR.SageHR withoutToken = new Sage.HR.SageHR();
+
+        static SageHRTests()
+        {
+            GC.SuppressFinalize(hr);
+            GC.SuppressFinalize(withoutToken);
+        }
+
+        private static ISageHRManager Manager(string tenant = null)
+        {
+            var manager = hr.CreateManager(EnEnvironement.Dev, "token-test");
+            manager.TenantId = tenant ?? Guid.NewGuid().ToString();
+            return manager;
+        }
+
+        private static PostEmployee Employee(string name, string position = "Comptable")
+        {
+            var employee = new PostEmployee { Name = name, EmployeeCode = "E1", WorkStartDate = "2025-09-01", Position = position };
+            employee.Person.FirstNames = "Jeanne";
+            employee.Person.LastNames = "Martin";
+            return employee;
+        }
+
+        private static string Pdf()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "sagehr-test.pdf");
+            File.WriteAllText(file, "%PDF-1.4\n%%EOF\n");
+            return file;
+        }
+
+        [Fact]
+        public void Erm_CreateUpdateHireAddressEmail_ListedBackWithAll()
+        {
+            var erm = Manager().ErmHelper;
+            string id = erm.CreateEmployee(Employee("Jeanne Martin"));
+            Assert.NotNull(id);
+            Assert.True(erm.UpdateEmployee(id, Employee("Jeanne Martin-Roux", "Cheffe comptable")));
+            var hire = Employee("Jeanne Martin-Roux", "Cheffe comptable");
+            hire.IsActive = true;
+            Assert.True(erm.HireEmployee(id, hire));
+            string addressId = erm.CreateEmployeeAddress(id, new PostEmployeeAddress { AddressLine1 = "12 rue des Lilas", City = "Lyon", PostCode = "69003", CountryCode = "FR" });
+            string emailId = erm.CreateEmployeeEmailAddress(id, new PostEmployeeEmailAddress { EmailAddress = "jeanne@exemple.fr" });
+
+            var listed = Assert.Single(erm.GetEmployees());
+            Assert.Equal(id, listed.Id);
+            Assert.Equal("Jeanne Martin-Roux", listed.Name);
+            Assert.Equal("Cheffe comptable", listed.Position);
+            Assert.True(listed.IsActive);
+            Assert.Equal("Martin", listed.Person.LastNames);
+            Assert.Equal(addressId, listed.Address.Id);
+            Assert.Equal("Lyon", listed.Address.City);
+            Assert.Equal(emailId, listed.ProEmail.Id);
+            Assert.Equal("jeanne@exemple.fr", listed.ProEmail.Email);
+        }
+
+        [Fact]
+        public void Payslip_CreateWithPdfUpdateDelete()
+        {
+            var manager = Manager();
+            string employee = manager.ErmHelper.CreateEmployee(Employee("Paul Durand"));
+            var payroll = manager.PayrollServicesHelper;
+            var payslip = new Payslip
+            {
+                FirstNames = "Paul", LastNames = "Durand", FacilityName = "Atelier", Postcode = "69003", TotalGross = 2850m,
+                PaymentDate = new DateTime(2025, 9, 30), PeriodStartDate = new DateTime(2025, 9, 1), PeriodEndDate = new DateTime(2025, 9, 30)
+            };
+
+            string id = payroll.CreatePayslip(employee, payslip, Pdf());
+            Assert.NotNull(id);
+            // The first file is in place: a second first upload is refused, a replacement is taken.
+            Assert.False(payroll.UploadPayslip(employee, id, Pdf(), false));
+            Assert.Equal(409, payroll.LastHttpErrorCode);
+            payslip.TotalGross = 2900m;
+            Assert.True(payroll.UpdatePayslip(employee, id, payslip, Pdf()));
+            Assert.True(payroll.DeletePayslip(employee, id));
+            Assert.False(payroll.DeletePayslip(employee, id));
+            Assert.Equal(404, payroll.LastHttpErrorCode);
+        }
+
+        [Fact]
+        public void Erm_EmployeeListReadAcrossTwoPages()
+        {
+            var erm = Manager().ErmHelper;
+            var ids = Enumerable.Range(1, 27).Select(i => erm.CreateEmployee(Employee("Salarié " + i))).ToList();
+            var listed = erm.GetEmployees();
+            Assert.Equal(ids, listed.Select(e => e.Id));
+            Assert.Equal("Salarié 27", listed[26].Name);
+        }
+
+        [Fact]
+        public void Erm_ListingMapsAddressPhoneAndEmailTypes()
+        {
+            EmployeeResponsePhonenumber Phone(string type, string number) => new EmployeeResponsePhonenumber { Id = number, Number = number, PhoneNumberType = new EmployeeResponsePhonenumbertype { Id = type } };
+            var response = new EmployeeResponse
+            {
+                Id = "e1",
+                Addresses = new[]
+                {
+                    new EmployeeResponseAddress { Id = "work", City = "Paris", AddressTypes = new[] { new AddressType { Id = "other" } } },
+                    new EmployeeResponseAddress { Id = "home", City = "Lyon", AddressTypes = new[] { new AddressType { Id = "bdb20625-53dd-82d6-aed1-8c89c8f25877" } } },
+                    new EmployeeResponseAddress { Id = "home2", City = "Nice", AddressTypes = new[] { new AddressType { Id = "bdb20625-53dd-82d6-aed1-8c89c8f25877" } } },
+                },
+                PhoneNumbers = new[]
+                {
+                    Phone("81ac0619-ec17-4aa2-be52-e9ed41215850", "pro"),
+                    Phone("7b54beb0-a25a-4ac8-189f-081be47f9914", "mobile"),
+                    Phone("0e37a884-c843-eedd-6f27-402099064b33", "perso"),
+                    Phone("unknown", "fax"),
+                },
+                EmailAddresses = new[]
+                {
+                    new EmployeeResponseEmailaddress { Id = "m1", EmailAddress = "a@exemple.fr", EmailType = new EmployeeResponseEmailtype { Id = "1316c18b-a865-fd91-c16e-aab0e7c9fd87" } },
+                    new EmployeeResponseEmailaddress { Id = "m2", EmailAddress = "b@exemple.fr", EmailType = new EmployeeResponseEmailtype { Id = "unknown" } },
+                },
+            };
+
+            var employee = response.ToGetEmployee();
+            Assert.Equal("home", employee.Address.Id);
+            Assert.Equal("Lyon", employee.Address.City);
+            Assert.Equal("pro", employee.ProPhoneNumber.Number);
+            Assert.Equal("mobile", employee.MobileNumber.Number);
+            Assert.Equal("perso", employee.PersPhoneNumber.Number);
+            Assert.Equal("a@exemple.fr", employee.ProEmail.Email);
+            Assert.Null(employee.PersEmail);
+        }
+
+        [Fact]
+        public void Erm_RefusedCallsReachLastErrorMessageAndCode()
+        {
+            var refused = withoutToken.CreateManager(EnEnvironement.Dev, "");
+            refused.TenantId = "t";
+            Assert.Null(refused.ErmHelper.CreateEmployee(Employee("Sans jeton")));
+            Assert.Equal(401, refused.ErmHelper.LastHttpErrorCode);
+            Assert.Equal(401, refused.LastHttpErrorCode);
+
+            var erm = Manager().ErmHelper;
+            Assert.Null(erm.CreateEmployeeAddress(Guid.NewGuid().ToString(), new PostEmployeeAddress { AddressLine1 = "1 rue" }));
+            Assert.Equal(404, erm.LastHttpErrorCode);
+            Assert.NotEmpty(erm.LastErrorMessage);
+        }
+    }
+}
