@@ -1,8 +1,11 @@
 using PmePaieApiClient.COMModels;
 using Sage.HR.ComModels;
+using Sage.HR.ConnectedBridge.ComModels.ConnectedBridge;
+using Sage.HR.Models.ConnectedBridge.Com;
 using Sage.HR.Core.Extensions;
 using Sage.HR.Models.Erm.Api;
 using Sage.HR.Models.Erm.Com;
+using Sage.HR.Models.OrgService.Com;
 using Sage.HR.Models.PayrollDomainServices.Com;
 using System;
 using System.IO;
@@ -156,6 +159,124 @@ namespace Backend.Tests.HR
             Assert.Null(erm.CreateEmployeeAddress(Guid.NewGuid().ToString(), new PostEmployeeAddress { AddressLine1 = "1 rue" }));
             Assert.Equal(404, erm.LastHttpErrorCode);
             Assert.NotEmpty(erm.LastErrorMessage);
+        }
+
+        private static string Email() => Guid.NewGuid().ToString("N") + "@exemple.fr";
+
+        private static IConnectedBridgeProvisionResult Provision(string email, string business, params string[] products)
+        {
+            var provision = new ConnectedBridgeProvision();
+            provision.User.Email = email;
+            provision.User.LastName = "Martin";
+            provision.Business.Name = "Atelier " + business;
+            provision.Business.ExternalId = business;
+            provision.ProductSubscription.BackofficeId = "CLI-" + business;
+            provision.ProductSubscription.BackofficeSource = "Paie";
+            foreach (string product in products)
+                provision.AddPdroductLicence(product, "Standard");
+            return Manager().ConnectedBridgeHelper.Provisionning(provision);
+        }
+
+        private static OrgServiceUserRole Role(IConnectedBridgeProvisionResult result, string name) =>
+            new OrgServiceUserRole { ProductInstanceId = result.Products[0].ProductInstances[0].Id, RoleName = name };
+
+        [Fact]
+        public void Bridge_ProvisionFindUserGiveRoleThenUnlink()
+        {
+            string email = Email();
+            var result = Provision(email, "b1", "sbc_sagehr", "sbc_payroll");
+            Assert.Equal(2, result.Products.Length);
+            Assert.Equal(result.Products[0].ProductSubscriptionId, result.Products[1].ProductSubscriptionId);
+            var instances = result.Products.SelectMany(p => p.ProductInstances).ToList();
+            Assert.Equal(new[] { "sbc_sagehr", "sbc_payroll" }, instances.Select(i => i.ProductCode));
+            Assert.All(instances, i => Assert.Equal("Standard", Assert.Single(i.ProductLicences).ProductLicenseType));
+
+            var manager = Manager();
+            var bridge = manager.ConnectedBridgeHelper;
+            Assert.True(bridge.GetUserId(email.ToUpperInvariant(), out string userId));
+            Assert.Equal(result.UserId, userId);
+            var update = new OrgServiceUpdateAccountUser();
+            update.AddRole(Role(result, "Manager"));
+            Assert.True(manager.OrgServiceHelper.UpdateAccountUser(result.AccountId, userId, update));
+            Assert.Equal(new[] { "Manager" }, bridge.GetBusinessUserRole(result.BusinessId, email));
+
+            Assert.True(bridge.UnlinkUser(result.BusinessId, userId));
+            Assert.Empty(bridge.GetBusinessUserRole(result.BusinessId, email));
+            Assert.False(bridge.UnlinkUser(result.BusinessId, userId));
+            Assert.Equal(404, bridge.LastHttpErrorCode);
+        }
+
+        [Fact]
+        public void OrgService_InvitationResentThenCancelled()
+        {
+            var result = Provision(Email(), "b2", "sbc_sagehr");
+            var org = Manager().OrgServiceHelper;
+            var user = new OrgServiceAccountUser { Email = Email(), IssuedBy = "Paie", Locale = "fr-FR" };
+            user.AddRole(Role(result, "Manager"));
+            Assert.True(org.InviteAccountUser(result.AccountId, user, out string token));
+            Assert.Equal(InvitationStatus.Pending, org.GetInvitationStatus(token));
+            Assert.True(org.ResendAccountInvitation(token));
+            Assert.Equal(InvitationStatus.Pending, org.GetInvitationStatus(token));
+            Assert.True(org.DisableAccountInvitation(token));
+            Assert.Equal(InvitationStatus.Canceled, org.GetInvitationStatus(token));
+            Assert.False(org.ResendAccountInvitation(token));
+            Assert.Equal(409, org.LastHttpErrorCode);
+            Assert.Equal(InvitationStatus.Error, org.GetInvitationStatus(Guid.NewGuid().ToString()));
+            Assert.Equal(404, org.LastHttpErrorCode);
+        }
+
+        [Fact]
+        public void OrgService_PermissionsProductInstanceEmployeeInvitationAndLicenceExpiry()
+        {
+            var result = Provision(Email(), "b3", "sbc_sagehr");
+            var instance = result.Products[0].ProductInstances[0];
+            var org = Manager(instance.TenantId).OrgServiceHelper;
+            var update = new OrgServiceUpdateAccountUser();
+            update.AccountPermissions.UserManagement = true;
+            update.AccountPermissions.CloudConnectionManagement = true;
+            Assert.True(org.UpdateAccountUser(result.AccountId, result.UserId, update));
+            var permissions = org.GetAccountPermission(result.AccountId, result.UserId);
+            Assert.True(permissions.UserManagement);
+            Assert.False(permissions.SubscriptionManagement);
+            Assert.True(permissions.CloudConnectionManagement);
+
+            Assert.Equal(ProductInstanceStatus.Active, org.GetProductInstanceStatus(result.AccountId, instance.Id));
+            Assert.True(org.InviteBusinessEmployeeUser("sbc_sagehr", result.BusinessId, Email(), "Employee", out string token));
+            Assert.Equal(InvitationStatus.Pending, org.GetInvitationStatus(token));
+            Assert.Equal(instance.ProductLicences[0].Expires, org.GetExpirationDate(result.AccountId));
+        }
+
+        [Fact]
+        public void OrgService_ExpiryReadOnlyFromAProvisionedHrLicence()
+        {
+            string email = Email();
+            var payroll = Provision(email, "b4", "sbc_payroll");
+            var org = Manager().OrgServiceHelper;
+            Assert.Equal(DateTime.MinValue, org.GetExpirationDate(payroll.AccountId));
+            var sageHr = Provision(email, "b5", "sbc_sagehr");
+            Assert.Equal(payroll.AccountId, sageHr.AccountId);
+            Assert.Equal(sageHr.Products[0].ProductInstances[0].ProductLicences[0].Expires, org.GetExpirationDate(payroll.AccountId));
+        }
+
+        [Fact]
+        public void Bridge_RolesOfAUserInOneBusinessOnly()
+        {
+            string email = Email();
+            var first = Provision(email, "b6", "sbc_sagehr");
+            var second = Provision(email, "b7", "sbc_sagehr");
+            Assert.NotEqual(first.BusinessId, second.BusinessId);
+            var manager = Manager();
+            var update = new OrgServiceUpdateAccountUser();
+            update.AddRole(Role(first, "Manager"));
+            update.AddRole(Role(first, "Payroll"));
+            update.AddRole(Role(second, "Employee"));
+            Assert.True(manager.OrgServiceHelper.UpdateAccountUser(first.AccountId, first.UserId, update));
+            update = new OrgServiceUpdateAccountUser();
+            update.RemoveRole(Role(first, "Manager"));
+            Assert.True(manager.OrgServiceHelper.UpdateAccountUser(first.AccountId, first.UserId, update));
+
+            Assert.Equal(new[] { "Payroll" }, manager.ConnectedBridgeHelper.GetBusinessUserRole(first.BusinessId, email));
+            Assert.Equal(new[] { "Employee" }, manager.ConnectedBridgeHelper.GetBusinessUserRole(second.BusinessId, email));
         }
     }
 }

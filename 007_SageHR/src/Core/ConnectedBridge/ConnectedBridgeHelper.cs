@@ -244,11 +244,10 @@ namespace Sage.HR.Core.ConnectedBridge
         /// </summary>
         public bool UnlinkUser(string BusinessId, string UserId)
         {
-            // Uses the "OrgServiceHelper" named client, yet the path is on the bridge route.
             try
             {
                 // Creates client
-                HttpClient client = this._httpClientFactory.CreateClient("OrgServiceHelper");
+                HttpClient client = this._httpClientFactory.CreateClient("ConnectedBridgeHelper");
                 // Creates specific Api Header
                 ApiAtlasHeader atlasHeader = new ApiAtlasHeader();
                 // Search Header X-Idempotency
