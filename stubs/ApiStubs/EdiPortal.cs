@@ -3,7 +3,7 @@
 // One operation, GetDeclarationStatuses(accessToken, notificationEmail, idDsn[]): for each DSN id it keeps, one
 // DeclarationStatusInfo whose StatusDetails holds a Zip element: in base64, a zip of the declaration's status details; an unknown
 // id gives nothing; a missing access token, or another operation, a SOAP fault (HTTP 500).
-// Seed: one file per declaration in EdiPortalSeed/ beside this file, named after its DSN id, read at start:
+// Seed: one file per declaration in EdiPortalSeed/ (copied beside the program), named after its DSN id, read at start:
 //   1001.xml  anomaly reports 11 ANO and 93 ANO (2026-02-12, the later of the two), 20 OK and 121 KO (which the
 //             client's filters drop), and the accepted assessment 117 OK (SIREN 123456789, NIC 00011, 2026-02-15);
 //   1002.xml  a NEORes report 62 KO (2026-03-01) and 130 ANO.
@@ -17,7 +17,7 @@ public static class EdiPortal
     private static readonly XNamespace Ns = "http://sage.com/EdiPortal/V3.0/";
 
     private static readonly Dictionary<string, string> Declarations = Directory
-        .GetFiles(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "EdiPortalSeed"), "*.xml")
+        .GetFiles(Path.Combine(AppContext.BaseDirectory, "EdiPortalSeed"), "*.xml")
         .ToDictionary(f => Path.GetFileNameWithoutExtension(f), File.ReadAllText);
 
     public static void Map(WebApplication app)

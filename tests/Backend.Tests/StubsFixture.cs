@@ -6,6 +6,9 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
+// Logger's events are static: every helper and manager sees every error, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Backend.Tests
 {
     /// <summary>
@@ -37,6 +40,8 @@ namespace Backend.Tests
                 }
                 catch (SocketException)
                 {
+                    if (process.HasExited)
+                        break;
                     Thread.Sleep(100);
                 }
             }

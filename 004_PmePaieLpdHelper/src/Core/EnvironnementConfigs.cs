@@ -19,10 +19,8 @@ namespace PmePaieLpdHelper.Core
                
                 case EnEnvironement.Test:                    
                     return "https://api.demo-laplacedigitale.eukles.com/";
-                // Mock gives an empty string, and new Uri("") in the manager constructor throws
-                // UriFormatException for it. Local is this machine.
+                // Mock and Local are this machine.
                 case EnEnvironement.Mock:
-                    return "";
                 case EnEnvironement.Local:
                     return "http://127.0.0.1:3000/";
                 default:                 

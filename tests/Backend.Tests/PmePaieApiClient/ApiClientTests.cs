@@ -151,9 +151,16 @@ namespace Backend.Tests.PmePaieApiClient
             var folder = Path.Combine(Path.GetTempPath(), "Northwind", "Paie i7");
             DateTime start = DateTime.Now.AddSeconds(-1);
             manager.EnableLog = true;
-            ApiClientManager.log.Info("plain marker 4242 of the log");
-            manager.FlushLog();
-            var files = Directory.GetFiles(folder, "*.dat*").Where(f => File.GetLastWriteTime(f) >= start).ToArray();
+            try
+            {
+                ApiClientManager.log.Info("plain marker 4242 of the log");
+                manager.FlushLog();
+            }
+            finally
+            {
+                manager.EnableLog = false;
+            }
+            var files = Directory.GetFiles(folder, ApiClientManager.Namespaces + "_*.dat*").Where(f => File.GetLastWriteTime(f) >= start).ToArray();
             Assert.NotEmpty(files);
             Assert.Contains(files, f => new FileInfo(f).Length > 16);
             Assert.All(files, f => Assert.DoesNotContain("4242", Encoding.UTF8.GetString(File.ReadAllBytes(f))));

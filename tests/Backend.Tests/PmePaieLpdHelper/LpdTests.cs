@@ -1,4 +1,3 @@
-using Microsoft.Win32;
 using PmePaieApiClient.COMModels;
 using PmePaieLpdHelper;
 using PmePaieLpdHelper.ComModels;
@@ -130,7 +129,7 @@ namespace Backend.Tests.PmePaieLpdHelper
             bulletin.AddDocument("12345678900012", new BulletinsDocument { fileName = "M2.pdf" });
             Assert.Null(manager.bulletinsHelper.EnvoiBulletins(bulletin));
             Assert.Equal(400, manager.bulletinsHelper.LastHttpErrorCode);
-            Assert.Contains("M2.pdf", manager.bulletinsHelper.LastErrorMessage);
+            Assert.Contains("M2.pdf", manager.bulletinsHelper.LastErrorMessage);            Directory.Delete(parent, true);
         }
 
         [Fact]
@@ -161,15 +160,17 @@ namespace Backend.Tests.PmePaieLpdHelper
         [Fact]
         public void Exe_RegistersAndUnregistersWithVerboseMessages()
         {
-            string key = @"CLSID\{CB488E23-B08F-4AC4-8D68-C8CD6F3D405E}\LocalServer32";
-            Assert.Equal("Enregistrement COM...\nEnregistrement terminé.\n", RunExe("/register /verbose"));
-            using (var server = Registry.ClassesRoot.OpenSubKey(key))
-                Assert.NotNull(server?.GetValue(null));
-            Assert.Equal("Suppression des clés COM...\nDésenregistrement terminé.\n", RunExe("/unregister /verbose"));
-            Assert.Null(Registry.ClassesRoot.OpenSubKey(key));
+            // Mono's file-based registry, in a folder of the test's own.
+            string registry = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string key = Path.Combine(registry, "ClassesRoot", "clsid", "{cb488e23-b08f-4ac4-8d68-c8cd6f3d405e}", "localserver32", "values.xml");
+            Assert.Equal("Enregistrement COM...\nEnregistrement terminé.\n", RunExe("/register /verbose", registry));
+            Assert.True(File.Exists(key));
+            Assert.Equal("Suppression des clés COM...\nDésenregistrement terminé.\n", RunExe("/unregister /verbose", registry));
+            Assert.False(File.Exists(key));
+            Directory.Delete(registry, true);
         }
 
-        private static string RunExe(string args)
+        private static string RunExe(string args, string registry)
         {
             var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PmePaieLpdHelper.exe")}\" {args}")
             {
@@ -178,6 +179,7 @@ namespace Backend.Tests.PmePaieLpdHelper
                 StandardOutputEncoding = Encoding.UTF8,
             };
             start.EnvironmentVariables["LANG"] = "C.UTF-8";
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
             using (var process = Process.Start(start))
             {
                 string output = process.StandardOutput.ReadToEnd();
