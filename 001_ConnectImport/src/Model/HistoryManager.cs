@@ -14,7 +14,11 @@ namespace ConnectImport.Model
         public void GetAllHistory()
         {
             XmlSerializer serializer = new XmlSerializer(typeof(Histories));
+            Histories previous = ImportHistories;
             ImportHistories = (Histories)serializer.Deserialize(new StringReader(ConnectImportDll.GetAllHistoriques()));
+            // A reload keeps the dates the view still shows.
+            ImportHistories.StartDate = previous?.StartDate;
+            ImportHistories.EndDate = previous?.EndDate;
         }
 
         public void DeleteHistory(string code)

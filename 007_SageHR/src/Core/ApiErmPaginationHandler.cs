@@ -6,8 +6,7 @@ namespace Sage.HR.Core
 {
     /// <summary>
     /// Reads the paging of an ERM list from the response headers X-Page, X-Page-Items,
-    /// X-Total-Items and X-Total-Pages; a missing header leaves its count at 0, which ends the
-    /// paging loop.
+    /// X-Total-Items and X-Total-Pages; a missing header leaves its count at 0.
     /// </summary>
     public class ApiErmPaginationHandler : IAPIPaginationHandler
     {

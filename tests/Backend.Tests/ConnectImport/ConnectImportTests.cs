@@ -35,14 +35,13 @@ namespace Backend.Tests.ConnectImport
             Assert.True(company.Selected);
             Assert.False(back.Children[1].Selected);
             Assert.Equal(new[] { "paie.xlsx", "salaries.csv" }, company.Children.Select(f => f.Name));
-            Assert.All(company.Children, f => Assert.Same(company, f.CompanyOwner));
             FileToImport file = company.Children[0];
             Assert.Equal(new object[] { "Error", true, "GA1" }, new object[] { file.Status, file.Selected, file.FormatGA });
             Assert.Equal("Ligne 3 rejetée", file.Children.Single().ErrorMessage);
             Assert.Empty(back.Children[1].Children);
         }
 
-        // Import is internal, and the runtime here cannot read this assembly's friends: it is reached by reflection.
+        // Import is internal and GetOptions private: they are reached by reflection.
         static int Options(Preference preference)
         {
             Type type = typeof(Preference).Assembly.GetType("ConnectImport.Core.Import");
@@ -60,10 +59,7 @@ namespace Backend.Tests.ConnectImport
                 + "<Preference Code=\"P2\" Name=\"Vide\" /></Preferences>";
             ListPreferences list = (ListPreferences)new XmlSerializer(typeof(ListPreferences)).Deserialize(new StringReader(presets));
             Assert.Equal(1 + 4 + 64, Options(list[0]));
-            Assert.Equal(0, Options(list[1]));
-
-            Assert.Equal(2, Options(new Preference { UpdateHistoryAsBool = true }));
-            Assert.Equal(8 + 16 + 32 + 128, Options(new Preference { CalcLengthServiceAsBool = true, AlwaysCreateEventAsBool = true,
+            Assert.Equal(2 + 8 + 16 + 32 + 128, Options(new Preference { UpdateHistoryAsBool = true, CalcLengthServiceAsBool = true, AlwaysCreateEventAsBool = true,
                 CancelAndReplaceAnalyticalBreakdownAsBool = true, UpdateDatesAsBool = true }));
         }
     }

@@ -45,7 +45,7 @@ namespace Backend.Tests.HR
 
         private static string Pdf()
         {
-            string file = Path.Combine(Path.GetTempPath(), "sagehr-test.pdf");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
             File.WriteAllText(file, "%PDF-1.4\n%%EOF\n");
             return file;
         }

@@ -2,7 +2,7 @@
 // addresses and email addresses, kept in memory per tenant and answered back from what was stored.
 using System.Text.Json.Nodes;
 
-public static class SageHrErm
+public static class HrErm
 {
     private static readonly Dictionary<string, List<JsonObject>> Tenants = new();
     private static readonly string[] Lists = ["Addresses", "EmailAddresses", "PhoneNumbers"];

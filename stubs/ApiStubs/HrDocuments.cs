@@ -3,7 +3,7 @@
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
-public static class SageHrDocuments
+public static class HrDocuments
 {
     private sealed class Payslip
     {
@@ -53,11 +53,11 @@ public static class SageHrDocuments
 
     public static void Map(WebApplication app)
     {
-        var payslips = app.MapGroup("/documents/v1/fr/tenant/{t}/employees/{e}/payslips").AddEndpointFilter(SageHrErm.RequireBearer);
+        var payslips = app.MapGroup("/documents/v1/fr/tenant/{t}/employees/{e}/payslips").AddEndpointFilter(HrErm.RequireBearer);
 
         payslips.MapPost("", (string t, string e, JsonObject body) =>
         {
-            if (SageHrErm.Find(t, e) == null)
+            if (HrErm.Find(t, e) == null)
                 return Results.NotFound();
             if (Invalid(body) is string error)
                 return Results.BadRequest(error);

@@ -4,7 +4,7 @@
 // licence exists otherwise. Invitations, permissions and roles are kept as the calls change them.
 using System.Text.Json.Nodes;
 
-public static class SageHrOrganisation
+public static class HrOrganisation
 {
     private sealed record Role(string Name, string ProductInstanceId, string BusinessId);
 
@@ -86,8 +86,8 @@ public static class SageHrOrganisation
 
     public static void Map(WebApplication app)
     {
-        var org = app.MapGroup("/organisation").AddEndpointFilter(SageHrErm.RequireBearer);
-        var bridge = app.MapGroup("/bridge").AddEndpointFilter(SageHrErm.RequireBearer);
+        var org = app.MapGroup("/organisation").AddEndpointFilter(HrErm.RequireBearer);
+        var bridge = app.MapGroup("/bridge").AddEndpointFilter(HrErm.RequireBearer);
 
         org.MapPost("/v1/accounts/{a}/invitations/user", (string a, JsonObject body) =>
         {
