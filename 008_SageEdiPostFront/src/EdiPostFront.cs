@@ -13,7 +13,8 @@ namespace Sage.EdiPostFront
     public class EdiPostFront
     {
         /// <summary>
-        /// Kept for the whole process, since its finalizer ends the process.
+        /// Kept for the whole process. Loaded in the host there is no COM client to count, so its
+        /// finalizer, which ends the process, is turned off.
         /// </summary>
         private static SageCloudIdManager _cloudIdManager;
 
@@ -26,7 +27,11 @@ namespace Sage.EdiPostFront
         {
             var environment = SettingsHelper.ExtraSettings?.EdiEnvironments?.GetDefaultEdiEnvironment() ?? new EdiEnvironment();
             var cloudIdEnvironment = environment.CloudIdEnvironment == CloudEnvironment.Shadow ? EnSageCloudIDEnvironment.Qa : EnSageCloudIDEnvironment.Prod;
-            _cloudIdManager = _cloudIdManager ?? new SageCloudIdManager();
+            if (_cloudIdManager == null)
+            {
+                _cloudIdManager = new SageCloudIdManager();
+                System.GC.SuppressFinalize(_cloudIdManager);
+            }
             Manager = new EdiPostFrontManager(_cloudIdManager.GetCloudIdHelper(cloudIdEnvironment, clientId, scope, audience), environment);
             PostAzureHelper = new PostAzureHelper(Manager);
         }

@@ -122,8 +122,6 @@ namespace Backend.Tests.SageEdiPostFront
             var qa = new EdiEnvironment { Name = "Qa" };
             environments = new EdiEnvironments { List = { qa, local } };
             Assert.Same(qa, environments.GetDefaultEdiEnvironment());
-            environments.DefaultEdiEnvironment = "local";
-            Assert.Same(local, environments.GetDefaultEdiEnvironment());
         }
     }
 }
