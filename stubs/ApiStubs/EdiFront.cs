@@ -13,7 +13,6 @@ public static class EdiFront
     static readonly ConcurrentDictionary<string, bool> Authorized = new();
     // Storage path given to a customer -> uploaded flux (null until uploaded).
     static readonly ConcurrentDictionary<string, string?> Blobs = new();
-    static readonly ConcurrentDictionary<int, string> Declarations = new();
     static int lastIdEnvoi;
 
     public static void Map(WebApplication app)
@@ -60,7 +59,6 @@ public static class EdiFront
             if (!Uri.TryCreate(location, UriKind.Absolute, out var uri) || !Blobs.TryGetValue(uri.AbsolutePath, out var flux) || flux == null)
                 return Results.Json(new { Error = new { Message = "DeclarationLocation ne désigne aucun flux déposé." } }, AsWritten, statusCode: 400);
             int idEnvoi = Interlocked.Increment(ref lastIdEnvoi);
-            Declarations[idEnvoi] = body;
             return Results.Json(new { IdEnvoi = idEnvoi }, AsWritten, statusCode: 201);
         });
     }

@@ -6,7 +6,8 @@
 // Seed: one file per declaration in EdiPortalSeed/ (copied beside the program), named after its DSN id, read at start:
 //   1001.xml  anomaly reports 11 ANO and 93 ANO (2026-02-12, the later of the two), 20 OK and 121 KO (which the
 //             client's filters drop), and the accepted assessment 117 OK (SIREN 123456789, NIC 00011, 2026-02-15);
-//   1002.xml  a NEORes report 62 KO (2026-03-01) and 130 ANO.
+//   1002.xml  a NEORes report 62 KO (2026-03-01) and 130 ANO;
+//   1003.xml  a NEORes report 62 ANO, its only one.
 using System.IO.Compression;
 using System.Text;
 using System.Xml.Linq;

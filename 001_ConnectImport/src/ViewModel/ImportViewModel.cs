@@ -622,11 +622,13 @@ namespace ConnectImport.ViewModel
                         // are bound to IsScenarioEditable.
                         IsScenarioEditable = true;
                         RaisePropertyChange("Scenario_IsEnabled");
-                        // Each company is told to re-read IsWrittable so its controls follow the
-                        // new edit state.
+                        // Each company and each of its files is told to re-read IsWrittable so
+                        // their controls follow the new edit state.
                         foreach (Company ici in ((ImportTreeView)importTree).Children)
                         {
                             ici.RaisePropertyChange("IsWrittable");
+                            foreach (FileToImport file in ici.Children)
+                                file.RaisePropertyChange("IsWrittable");
                         }
                     });
                 return updateScenario_Execute;

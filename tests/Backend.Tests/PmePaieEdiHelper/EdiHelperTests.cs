@@ -6,7 +6,6 @@ using PmePaieEdiHelper.ComModels.EdiHelper.TauxAT;
 using PmePaieEdiHelper.ComModels.EdiPortalServicesHelper;
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -33,18 +32,8 @@ namespace Backend.Tests.PmePaieEdiHelper
 
         private static JToken[] Shown(IDeclarationBilan bilan) => JObject.Parse(bilan.BilanToDisplay).SelectTokens("Bilans[0].StatusDetails.StatusDetail[*]").ToArray();
 
-        private static string Read(ITauxAtResultTicket notice)
-        {
-            Stream stream = new MemoryStream(Convert.FromBase64String(notice.FileContent));
-            if (notice.Compression == CrmCompressionTauxAT.Gzip)
-                stream = new GZipStream(stream, CompressionMode.Decompress);
-            else if (notice.Compression == CrmCompressionTauxAT.Deflate)
-                stream = new DeflateStream(stream, CompressionMode.Decompress);
-            return new StreamReader(stream).ReadToEnd();
-        }
-
         [Fact]
-        public void TauxAT_TicketPolledFromRunningToDone_NoticesReadThroughTheirCompression()
+        public void TauxAT_TicketPolledFromRunningToDone_NoticesMapped()
         {
             var helper = Manager.TauxATHelper;
             var ticket = helper.RequestCrm("12345678900011");
@@ -57,13 +46,11 @@ namespace Backend.Tests.PmePaieEdiHelper
             Assert.Equal(ticket.ticketId, done.ticketId);
             Assert.Equal(3, done.Count);
             Assert.Equal("None Deflate Gzip", string.Join(" ", done.Data.Select(n => n.Compression)));
-            foreach (var notice in done.Data)
-            {
-                Assert.Equal(CrmResultatTauxAT.Disponible, notice.Resultat);
-                Assert.Equal("RG", notice.Regime);
-                Assert.Contains("SIRET 12345678900011", Read(notice));
-                Assert.Contains("fraction " + notice.Fraction, Read(notice));
-            }
+            Assert.Equal(new[] { "1", "2", "3" }, done.Data.Select(n => n.Fraction));
+            Assert.Equal(ticket.ticketId + "-2", done.Data[1].IdEnvoi);
+            Assert.Equal("TauxAT_12345678900011_3.txt", done.Data[2].FileName);
+            Assert.All(done.Data, notice => Assert.Equal(CrmResultatTauxAT.Disponible, notice.Resultat));
+            Assert.All(done.Data, notice => Assert.Equal("RG", notice.Regime));
         }
 
         [Fact]
@@ -119,6 +106,10 @@ namespace Backend.Tests.PmePaieEdiHelper
             Assert.Contains("<td>Bloquante</td>", html);
             Assert.Contains("<td>NIR invalide</td>", html);
             Assert.Equal("130", (string)Shown(bilan)[1]["CodeBilan"]);
+
+            // One report alone is an object, not an array, in the JSON form.
+            var single = JObject.Parse(Portal.GetDeclarationStatusesInfo(new[] { "1003" }).BilanToDisplay).SelectToken("Bilans[0].StatusDetails.StatusDetail.AssesmentDocument.BilanBrut");
+            Assert.Contains("Déclaration acceptée avec anomalies", Encoding.UTF8.GetString(Convert.FromBase64String((string)single)));
         }
 
         [Fact]

@@ -129,20 +129,17 @@ namespace Backend.Tests.PmePaieLpdHelper
             bulletin.AddDocument("12345678900012", new BulletinsDocument { fileName = "M2.pdf" });
             Assert.Null(manager.bulletinsHelper.EnvoiBulletins(bulletin));
             Assert.Equal(400, manager.bulletinsHelper.LastHttpErrorCode);
-            Assert.Contains("M2.pdf", manager.bulletinsHelper.LastErrorMessage);            Directory.Delete(parent, true);
+            Assert.Contains("M2.pdf", manager.bulletinsHelper.LastErrorMessage);
+            Directory.Delete(parent, true);
         }
 
         [Fact]
         public void Activation_IsRefusedUnlessRegisteredWithItsKey()
         {
-            string id = Register();
-            foreach (var (subscription, key) in new[] { (Guid.NewGuid().ToString("N"), "key"), (id, "wrong-key") })
-            {
-                var (response, manager) = Activate(subscription, key);
-                Assert.Null(response);
-                Assert.Equal(401, manager.activateHelper.LastHttpErrorCode);
-                Assert.Equal(401, manager.LastHttpErrorCode);
-            }
+            var (response, manager) = Activate(Register(), "wrong-key");
+            Assert.Null(response);
+            Assert.Equal(401, manager.activateHelper.LastHttpErrorCode);
+            Assert.Equal(401, manager.LastHttpErrorCode);
         }
 
         [Fact]

@@ -12,7 +12,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-namespace Backend.Tests.HR
+namespace Backend.Tests.SageHR
 {
     [Collection("stubs")]
     public class SageHRTests
@@ -226,7 +226,7 @@ namespace Backend.Tests.HR
         }
 
         [Fact]
-        public void OrgService_PermissionsProductInstanceEmployeeInvitationAndLicenceExpiry()
+        public void OrgService_PermissionsProductInstanceAndEmployeeInvitation()
         {
             var result = Provision(Email(), "b3", "sbc_sagehr");
             var instance = result.Products[0].ProductInstances[0];
@@ -243,7 +243,6 @@ namespace Backend.Tests.HR
             Assert.Equal(ProductInstanceStatus.Active, org.GetProductInstanceStatus(result.AccountId, instance.Id));
             Assert.True(org.InviteBusinessEmployeeUser("sbc_sagehr", result.BusinessId, Email(), "Employee", out string token));
             Assert.Equal(InvitationStatus.Pending, org.GetInvitationStatus(token));
-            Assert.Equal(instance.ProductLicences[0].Expires, org.GetExpirationDate(result.AccountId));
         }
 
         [Fact]

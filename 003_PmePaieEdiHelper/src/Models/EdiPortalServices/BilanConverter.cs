@@ -33,7 +33,7 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
                 t.WriteTo (writer);
             } else {
                 JObject o = (JObject) t;
-                foreach (var rapport in o.SelectTokens ("Bilans[*].StatusDetails.StatusDetail[*].AssesmentDocument")) {
+                foreach (var rapport in o.SelectTokens ("Bilans[*].StatusDetails.StatusDetail..AssesmentDocument")) {
                     var NeoResTeste = rapport.SelectToken ("IsNEORes");
                     // Documents flagged IsNEORes are rendered through NEORES.xsl and stored as
                     // base64 of the UTF-8 result.
