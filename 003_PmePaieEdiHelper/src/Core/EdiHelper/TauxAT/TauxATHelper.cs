@@ -1,23 +1,17 @@
 using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.Client.COMModels;
-using PmePaieApiClient.Core.CustomException;
-using PmePaieApiClient.Log;
 using PmePaieApiClient.Manager.COMModels;
 using PmePaieEdiHelper.ComModels.EdiHelper;
 using PmePaieEdiHelper.ComModels.EdiHelper.TauxAT;
 using PmePaieEdiHelper.Models.EdiHelper.TauxAT;
 using System;
-using System.Net.Http;
 
 namespace PmePaieEdiHelper.Core.EdiHelper.TauxAT
 {
     /// <summary>
     /// Accident-rate notices: POST crm?siret= gives a ticket, GET crm/{ticketId} its result.
     /// </summary>
-    class TauxATHelper : PmePaieApiClient.ApiClient.ApiHelper, ITauxATHelper {
-        private EdiHelperManager _EdiHelperManager => (EdiHelperManager)_apiHelperManager;
-        private readonly HttpClient _client;
-
+    class TauxATHelper : EdiDataServiceHelper, ITauxATHelper {
         string ITauxATHelper.LastErrorMessage => this.LastErrorMessage;
 
         int ITauxATHelper.LastHttpErrorCode => this.LastHttpErrorCode;
@@ -34,29 +28,6 @@ namespace PmePaieEdiHelper.Core.EdiHelper.TauxAT
             return Send<TauxAtResultResponse>(() => _EdiHelperManager.ApiClient.Get(_client, "crm", null, parameters));
         }
 
-        /// <summary>
-        /// Resets the last error, makes the call and reads its answer; null on failure.
-        /// </summary>
-        private T Send<T>(Func<string> call) where T : class {
-            this.LastErrorMessage = "";
-            this.LastHttpErrorCode = 0;
-            try {
-                return WebServiceHelper.ConvertWebServiceResult<T>(call());
-            } catch (AggregateException e) {
-                Logger.Error(new ApiClientException(_EdiHelperManager.ApiClient.LastHttpCode, _EdiHelperManager.ApiClient.LastHttpErrorMessage, e.InnerException));
-                return null;
-            } catch (Exception e) {
-                Logger.Error(e);
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// The manager gives no HttpClient factory, so the helper makes its own client on the
-        /// Taux AT root.
-        /// </summary>
-        public TauxATHelper(IApiHelperManager apiHelperManager) : base(apiHelperManager) {
-            _client = new HttpClient { BaseAddress = new Uri(new EnvironnementConfigs(_EdiHelperManager.Environment.FromPmePaieApiClientEnvironment()).UrlTauxAt()) };
-        }
+        public TauxATHelper(IApiHelperManager apiHelperManager) : base(apiHelperManager, configs => configs.UrlTauxAt()) { }
     }
 }
