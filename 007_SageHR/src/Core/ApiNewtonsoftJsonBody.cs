@@ -1,16 +1,14 @@
 using Newtonsoft.Json;
-using PmePaieApiClient.Client.COMModels;
-using System.Net.Http;
-using System.Text;
+using PmePaieApiClient.ApiClient;
 
 namespace Sage.HR.Core
 {
     /// <summary>
     /// JSON body written by Newtonsoft, so that the models' JsonProperty, JsonConverter and
     /// DefaultValue attributes apply. Null and default values are left out unless a body sets
-    /// IgnoreDefaultValue to false.
+    /// IgnoreDefaultValue to false. ApiJsonBody sends this ToString as application/json.
     /// </summary>
-    public class ApiNewtonsoftJsonBody : IAPIBody
+    public class ApiNewtonsoftJsonBody : ApiJsonBody
     {
         [JsonIgnore]
         public bool IgnoreDefaultValue { get; set; } = true;
@@ -21,11 +19,6 @@ namespace Sage.HR.Core
             {
                 DefaultValueHandling = IgnoreDefaultValue ? DefaultValueHandling.Ignore : DefaultValueHandling.Include
             });
-        }
-
-        public HttpContent ToHttpContent()
-        {
-            return new StringContent(this.ToString(), Encoding.UTF8, "application/json");
         }
     }
 }
