@@ -30,7 +30,7 @@ public static class EdiDataServices
 
     public static void Map(WebApplication app)
     {
-        var tauxAt = app.MapGroup("/api/tauxat/v1").AddEndpointFilter(RequireBearer);
+        var tauxAt = app.MapGroup("/api/tauxat/v1").AddEndpointFilter(HrErm.RequireBearer);
         tauxAt.MapPost("/crm", (string? siret) =>
         {
             if (!IsSiret(siret))
@@ -51,7 +51,7 @@ public static class EdiDataServices
             return Results.Ok(new { ticketId, parameters, status = "done", count = data.Length, data });
         });
 
-        var bpij = app.MapGroup("/api/bpij/v1").AddEndpointFilter(RequireBearer);
+        var bpij = app.MapGroup("/api/bpij/v1").AddEndpointFilter(HrErm.RequireBearer);
         bpij.MapGet("/list", (string? siretDeclarant, string? nomDeclarant, string? prenomDeclarant, string? sirets, DateTime dateDebut, DateTime dateFin) =>
         {
             if (!IsSiret(siretDeclarant) || string.IsNullOrEmpty(nomDeclarant) || string.IsNullOrEmpty(prenomDeclarant))
@@ -92,13 +92,5 @@ public static class EdiDataServices
             fileName = $"TauxAT_{siret}_{fraction}.txt",
             fileContent = Convert.ToBase64String(packed.ToArray()),
         };
-    }
-
-    private static async ValueTask<object?> RequireBearer(EndpointFilterInvocationContext context, EndpointFilterDelegate next)
-    {
-        var authorization = context.HttpContext.Request.Headers.Authorization.ToString();
-        if (!authorization.StartsWith("Bearer ") || authorization.Length <= "Bearer ".Length)
-            return Results.Unauthorized();
-        return await next(context);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the EDI front that 008_SageEdiPostFront posts declarations to: the authorisations API,
-// the Blob service PUT that stores the uploaded flux, and the odata POST of the declaration.
+// the Blob service PUT that takes the uploaded flux once, and the odata POST of the declaration.
 // Which customer may send which flux type is a purchase: nothing is authorised until a test registers
 // it through POST /stub/EdiAuthorizations/{customer}/{typeFlux}, a route that no part of the project calls.
 using System.Collections.Concurrent;
@@ -11,8 +11,8 @@ public static class EdiFront
     const string BlobFolder = "/edifront/declarations/";
     static readonly JsonSerializerOptions AsWritten = new();
     static readonly ConcurrentDictionary<string, bool> Authorized = new();
-    // Storage path given to a customer -> uploaded flux (null until uploaded).
-    static readonly ConcurrentDictionary<string, string?> Blobs = new();
+    // Storage path given to a customer -> whether its flux was uploaded.
+    static readonly ConcurrentDictionary<string, bool> Blobs = new();
     static int lastIdEnvoi;
 
     public static void Map(WebApplication app)
@@ -29,21 +29,21 @@ public static class EdiFront
             if (refused != null)
                 return refused;
             string path = BlobFolder + Guid.NewGuid().ToString("N");
-            Blobs[path] = null;
+            Blobs[path] = false;
             return Results.Json(new { DeclarationPath = $"{request.Scheme}://{request.Host}{path}" }, AsWritten);
         });
 
         app.MapGet("/api/EdiAuthorizations/IsAuthorized", (HttpRequest request) =>
             Check(request, request.Headers["X-EDIAUTH-TYPEFLUX"].ToString(), false) ?? Results.Ok());
 
-        app.MapPut(BlobFolder + "{name}", async (HttpContext context) =>
+        app.MapPut(BlobFolder + "{name}", (HttpContext context) =>
         {
             string path = context.Request.Path.Value!;
-            if (!Blobs.TryGetValue(path, out var stored))
+            if (!Blobs.TryGetValue(path, out var uploaded))
                 return Results.StatusCode(403);
-            if (stored != null)
+            if (uploaded)
                 return Results.Conflict();
-            Blobs[path] = await new StreamReader(context.Request.Body).ReadToEndAsync();
+            Blobs[path] = true;
             context.Response.Headers.ETag = $"\"{Guid.NewGuid():N}\"";
             context.Response.Headers.LastModified = DateTimeOffset.UtcNow.ToString("R");
             return Results.StatusCode(201);
@@ -56,7 +56,7 @@ public static class EdiFront
                 return refused;
             string body = await new StreamReader(request.Body).ReadToEndAsync();
             var location = JsonNode.Parse(body)?["DeclarationLocation"]?.GetValue<string>();
-            if (!Uri.TryCreate(location, UriKind.Absolute, out var uri) || !Blobs.TryGetValue(uri.AbsolutePath, out var flux) || flux == null)
+            if (!Uri.TryCreate(location, UriKind.Absolute, out var uri) || !Blobs.TryGetValue(uri.AbsolutePath, out var uploaded) || !uploaded)
                 return Results.Json(new { Error = new { Message = "DeclarationLocation ne désigne aucun flux déposé." } }, AsWritten, statusCode: 400);
             int idEnvoi = Interlocked.Increment(ref lastIdEnvoi);
             return Results.Json(new { IdEnvoi = idEnvoi }, AsWritten, statusCode: 201);

@@ -8,7 +8,7 @@ public static class HrErm
     private static readonly string[] Lists = ["Addresses", "EmailAddresses", "PhoneNumbers"];
 
     /// <summary>
-    /// Refuses a call without a bearer token with 401; shared by the HR stand-ins.
+    /// Refuses a call without a bearer token with 401; shared by the HR and EDI data-service stand-ins.
     /// </summary>
     public static async ValueTask<object?> RequireBearer(EndpointFilterInvocationContext context, EndpointFilterDelegate next)
     {
