@@ -7,7 +7,6 @@ using PmePaieLpdHelper.Models.Bulletin.Com;
 using PmePaieLpdHelper.Models.Salarie;
 using PmePaieLpdHelper.Models.Salarie.Com;
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
@@ -17,22 +16,16 @@ using Xunit;
 namespace Backend.Tests.PmePaieLpdHelper
 {
     [Collection("stubs")]
-    public class LpdTests : IDisposable
+    public class LpdTests
     {
-        // Every Lpd stays referenced for the whole run: its finalizer ends the process.
-        private static readonly List<Lpd> kept = new List<Lpd>();
-
-        /// <summary>
-        /// Once a test is done, its Lpd finalizers are dropped: run at the domain's unload, their
-        /// Environment.Exit would crash the test host.
-        /// </summary>
-        public void Dispose() => kept.ForEach(GC.SuppressFinalize);
         private static readonly HttpClient stub = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:3000/") };
 
         private static ILdpHelperManager Manager(string apiKey = "", string token = "")
         {
             var lpd = new Lpd();
-            kept.Add(lpd);
+            // Never finalized: an Lpd's finalizer ends the process (ComLifetimeManager), which at
+            // unload crashes the test host.
+            GC.SuppressFinalize(lpd);
             var manager = lpd.CreateManager(EnEnvironement.Local, token);
             manager.ApiKey = apiKey;
             return manager;
