@@ -170,12 +170,18 @@ namespace PmePaieApiClient.ApiClient
             where TImplementation : ApiHelper    // ← Le type concret doit étendre ApiHelper
         {
 
+            // Registrations go to a copy of the shared services, so the static builder keeps
+            // neither this manager nor this client's handlers once the client is discarded.
+            IServiceCollection services = new ServiceCollection();
+            foreach (var descriptor in builder.Services)
+                services.Add(descriptor);
+
             // On ajoute notre middleware de log
-            builder.Services.AddTransient<HttpMessageLoggingHandler>();
+            services.AddTransient<HttpMessageLoggingHandler>();
 
             // Registers the typed client as IApiHelper/ApiHelper regardless of
             // TClient/TImplementation, under serviceName.
-            var clientBuilder = builder.Services.AddHttpClient<IApiHelper, ApiHelper>(serviceName)
+            var clientBuilder = services.AddHttpClient<IApiHelper, ApiHelper>(serviceName)
                 .ConfigureHttpClient(httpClient =>
                 {
                     httpClient.BaseAddress = baseUri;
@@ -192,11 +198,11 @@ namespace PmePaieApiClient.ApiClient
             }
 
             // Enregistrer ApiHelperManager
-            builder.Services.AddScoped(_ => manager);
-            builder.Services.AddTransient(typeof(TClient), typeof(TImplementation));
+            services.AddScoped(_ => manager);
+            services.AddTransient(typeof(TClient), typeof(TImplementation));
 
             // Builds a new service provider on every call and returns a fresh TClient from it.
-            return (TClient)builder.Services.BuildServiceProvider()
+            return (TClient)services.BuildServiceProvider()
                 .GetService(typeof(TClient));
         }
 

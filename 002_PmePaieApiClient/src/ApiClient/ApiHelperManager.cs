@@ -69,16 +69,15 @@ namespace PmePaieApiClient.ApiClient
             ApiClientManager.Namespaces = this.GetType().Namespace;
             // Errors reach the helpers through the static Logger; the manager takes them from the
             // same events, so COM clients can read them after a failed call.
-            Logger.OnError += message =>
+            Logger.Subscribe(this, (manager, message) =>
             {
-                LastHttpErrorCode = 0;
-                LastErrorMessage = message;
-            };
-            Logger.OnWebError += e =>
+                manager.LastHttpErrorCode = 0;
+                manager.LastErrorMessage = message;
+            }, (manager, e) =>
             {
-                LastHttpErrorCode = e.HttpStatusCode;
-                LastErrorMessage = e.HttpErrorMessage;
-            };
+                manager.LastHttpErrorCode = e.HttpStatusCode;
+                manager.LastErrorMessage = e.HttpErrorMessage;
+            });
         }
 
         public void FlushLog()

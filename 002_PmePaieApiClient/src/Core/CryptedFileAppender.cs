@@ -119,6 +119,8 @@ namespace PmePaieApiClient.Core
                 rng.GetBytes(ivBytes);
             }
 
+            // The provider of the previous file is released before the next one replaces it.
+            aes?.Dispose();
             aes = new AesCryptoServiceProvider
             {
                 Key = GetKey(),

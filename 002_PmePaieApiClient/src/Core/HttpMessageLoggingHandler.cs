@@ -51,7 +51,7 @@ namespace PmePaieApiClient.Core
             }
 
             //Send request
-            HttpResponseMessage response = base.SendAsync(request, cancellationToken).Result;
+            HttpResponseMessage response = await base.SendAsync(request, cancellationToken);
 
             //Log response
             _logger.LogInformation("Response: {StatusCode}", ((int)response.StatusCode).ToString());

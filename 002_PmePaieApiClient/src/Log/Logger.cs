@@ -19,6 +19,29 @@ namespace PmePaieApiClient.Log
         public delegate void WebErrorEventHandler(ApiClientException e);
         public static event WebErrorEventHandler OnWebError = delegate { };
 
+        /// <summary>
+        /// Subscribes a target through a weak reference, so the static events do not keep it
+        /// alive; its handlers remove themselves once it has been collected.
+        /// </summary>
+        public static void Subscribe<T>(T target, Action<T, string> onError, Action<T, ApiClientException> onWebError) where T : class
+        {
+            var weakTarget = new WeakReference<T>(target);
+            ErrorEventHandler errorHandler = null;
+            WebErrorEventHandler webErrorHandler = null;
+            errorHandler = message =>
+            {
+                if (weakTarget.TryGetTarget(out T subscriber)) onError(subscriber, message);
+                else { OnError -= errorHandler; OnWebError -= webErrorHandler; }
+            };
+            webErrorHandler = e =>
+            {
+                if (weakTarget.TryGetTarget(out T subscriber)) onWebError(subscriber, e);
+                else { OnError -= errorHandler; OnWebError -= webErrorHandler; }
+            };
+            OnError += errorHandler;
+            OnWebError += webErrorHandler;
+        }
+
         public static void Error(string message)
         {
             OnError?.Invoke(message);

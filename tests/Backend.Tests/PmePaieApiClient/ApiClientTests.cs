@@ -5,6 +5,7 @@ using PmePaieApiClient.Core.Client;
 using PmePaieApiClient.Core.CustomException;
 using PmePaieApiClient.Helper.COMModels;
 using PmePaieApiClient.Log;
+using PmePaieApiClient.Manager.COMModels;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
@@ -13,6 +14,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -33,15 +35,27 @@ namespace Backend.Tests.PmePaieApiClient
             public string Ignored { get; set; } = "not sent";
         }
 
-        /// <summary>
-        /// Answers one request on a free local port and gives back what it received.
-        /// </summary>
-        private static (string result, HttpListenerRequest request, string body) Exchange(int status, string answer, Func<ApiClient, string, string> call)
+        public class ProbeHelper : ApiHelper
+        {
+            public ProbeHelper(IHttpClientFactory clientFactory, IApiHelperManager manager) : base(clientFactory, manager) { }
+            public HttpClient Client() => _httpClientFactory.CreateClient("probe");
+        }
+
+        private static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Answers one request on a free local port and gives back what it received.
+        /// </summary>
+        private static (string result, HttpListenerRequest request, string body) Exchange(int status, string answer, Func<ApiClient, string, string> call)
+        {
+            int port = FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             listener.Start();
@@ -142,6 +156,32 @@ namespace Backend.Tests.PmePaieApiClient
             Logger.Error("plain failure");
             Assert.Equal(0, manager.LastHttpErrorCode);
             Assert.Equal("plain failure", manager.LastErrorMessage);
+
+            // A discarded manager and its helper are not kept alive by the static Logger events.
+            var discarded = Discarded();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(discarded.IsAlive);
+        }
+
+        /// <summary>
+        /// A manager with a helper of its own, then dropped; the helper holds its manager.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference Discarded()
+        {
+            var manager = new ApiHelperManager(EnEnvironement.Local);
+            ApiClientManager.AddService<IApiHelper, ApiHelper>("discarded", new Uri("http://127.0.0.1/"), manager, null, null);
+            return new WeakReference(manager);
+        }
+
+        [Fact]
+        public void ServiceClient_TransportFailureReachesTheCallerUnwrapped()
+        {
+            var helper = (ProbeHelper)ApiClientManager.AddService<IApiHelper, ProbeHelper>("probe", new Uri($"http://127.0.0.1:{FreePort()}/"), new ApiHelperManager(EnEnvironement.Local), null, null);
+            var e = Assert.Throws<AggregateException>(() => new ApiClient(null).Get(helper.Client(), "missing", null));
+            Assert.IsType<HttpRequestException>(e.InnerException);
         }
 
         [Fact]
