@@ -28,7 +28,7 @@ namespace PmePaieApiClient.ApiClient
 
         private Exception? LastException { get; set; }
         /// <summary>
-        /// Subscribed to the static Logger, so every instance records the same errors.
+        /// Subscribed to the static Logger, so every live instance records the same errors.
         /// </summary>
         private void Log_onWebError(ApiClientException e)
         {
@@ -50,17 +50,13 @@ namespace PmePaieApiClient.ApiClient
             _httpClientFactory = clientFactory;
             _apiHelperManager = apiHelperManager;
             // ajouter les OnError
-            Logger.OnError += Log_onError;
-            // Handlers are never removed, so the Logger keeps every instance alive for the life of
-            // the process.
-            Logger.OnWebError += Log_onWebError;
+            Logger.Subscribe(this, (helper, message) => helper.Log_onError(message), (helper, e) => helper.Log_onWebError(e));
         }
         public ApiHelper(IApiHelperManager apiHelperManager)
         {
             _apiHelperManager = apiHelperManager;
             // ajouter les OnError
-            Logger.OnError += Log_onError;
-            Logger.OnWebError += Log_onWebError;
+            Logger.Subscribe(this, (helper, message) => helper.Log_onError(message), (helper, e) => helper.Log_onWebError(e));
         }
     }
 }

@@ -14,7 +14,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -158,17 +157,24 @@ namespace Backend.Tests.PmePaieApiClient
             Assert.Equal("plain failure", manager.LastErrorMessage);
 
             // A discarded manager and its helper are not kept alive by the static Logger events.
-            var discarded = Discarded();
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            GC.Collect();
+            // They are made on a thread of their own, whose stack is gone before the collection;
+            // the first service that the process builds may stay referenced by the framework's
+            // one-time set-up, so the check is made on a second one.
+            WeakReference discarded = null;
+            var thread = new System.Threading.Thread(() => { Discarded(); discarded = Discarded(); });
+            thread.Start();
+            thread.Join();
+            for (int i = 0; i < 3; i++)
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
             Assert.False(discarded.IsAlive);
         }
 
         /// <summary>
         /// A manager with a helper of its own, then dropped; the helper holds its manager.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static WeakReference Discarded()
         {
             var manager = new ApiHelperManager(EnEnvironement.Local);
