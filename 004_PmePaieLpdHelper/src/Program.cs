@@ -31,7 +31,7 @@ namespace PmePaieLpdHelper
 
             using (RegistryKey clsidKey = Registry.ClassesRoot.CreateSubKey($@"CLSID\{CLSID}"))
             {
-                RegistryKey localServerKey = clsidKey.CreateSubKey("LocalServer32");
+                using (RegistryKey localServerKey = clsidKey.CreateSubKey("LocalServer32"))
                 // The null name sets the key's default value, which COM reads as the executable
                 // path for out-of-process activation.
                 localServerKey?.SetValue(null, EXE_PATH); // exe mode LocalServer

@@ -21,11 +21,18 @@ namespace PmePaieLpdHelper.Core {
         /// </summary>
         public void Authenticate(HttpClient client) {
 
-            client.DefaultRequestHeaders.Add("X-Gravitee-Api-Key", "key");
-            var x = client.SendAsync(new HttpRequestMessage(new HttpMethod("GET"), "/subscriptions/token"));
+            // The key goes on this request only, so a second call does not add it to the client again.
+            var request = new HttpRequestMessage(new HttpMethod("GET"), "/subscriptions/token");
+            request.Headers.Add("X-Gravitee-Api-Key", ApiKey);
+            var x = client.SendAsync(request).Result;
             JavaScriptSerializer ser = new JavaScriptSerializer();
-            this.Token = (string)ser.Deserialize(x.ToString(), typeof(string));
+            this.Token = (string)ser.Deserialize(x.Content.ReadAsStringAsync().Result, typeof(string));
         }
+
+        /// <summary>
+        /// Clé délivrée par POST Activate, envoyée dans X-Gravitee-Api-Key.
+        /// </summary>
+        public string ApiKey { get; set; }
 
         /// <summary>
         /// The object starts with an empty token until Authenticate sets it.

@@ -42,9 +42,10 @@ namespace PmePaieLpdHelper.Core.Bulletins
             // appends another period and timestamp to nameGroup.
             bulletins.dateDocument = date.ToString("yyyy-MM-ddTHH:mm:ss");
             // Example: nameGroup "G" with period "P" becomes "G-P-" followed by a 14-digit
-            // timestamp. In that timestamp, hh is the 12-hour clock.
-            bulletins.nameGroup = bulletins.nameGroup + "-" + bulletins.period+"-"+ date.ToString("yyyyMMddhhmmss");
+            // timestamp, on the 24-hour clock.
+            bulletins.nameGroup = bulletins.nameGroup + "-" + bulletins.period+"-"+ date.ToString("yyyyMMddHHmmss");
 
+            string cheminzip = null;
             try {
                 //appel gravite
                 HttpClient client = _httpClientFactory.CreateClient("BulletinsHelper");
@@ -54,7 +55,7 @@ namespace PmePaieLpdHelper.Core.Bulletins
                 string nomFichierzip = "Sage100"+DateTime.Now.ToString("MMddyyyyHHmmss")+".zip";
                 // The zip is written to the parent folder so that it is not inside the directory
                 // being zipped.
-                string cheminzip = _LpdHelperManager.Chemin_bulletins+"\\..\\"+ nomFichierzip;
+                cheminzip = _LpdHelperManager.Chemin_bulletins+"\\..\\"+ nomFichierzip;
                 //serialisation
                 string jsonString = ExtensionBulletins.GetStringFile(bulletins);
 
@@ -67,9 +68,6 @@ namespace PmePaieLpdHelper.Core.Bulletins
                 ZipFile.CreateFromDirectory(_LpdHelperManager.Chemin_bulletins, cheminzip);
                 //envoie dans body de l'api+info body
                 var result = _LpdHelperManager.ApiClient.Post(client, "interco/lot-bs", apiHeader, null, new BulletinsBody(cheminzip,nomFichierzip));
-                // This runs only after the post succeeds. If an exception occurs first, the zip
-                // stays on disk.
-                File.Delete(cheminzip);
                 //Recupre le résultat de la requête
                 return WebServiceHelper.ConvertWebServiceResult<BulletinsResponse>(result).request_id;
             } catch (HttpRequestException e) {
@@ -81,6 +79,10 @@ namespace PmePaieLpdHelper.Core.Bulletins
             } catch (Exception e) {
                 Logger.Error(e);
                 return null;
+            } finally {
+                // The zip is deleted whether the post succeeded or not.
+                if (cheminzip != null)
+                    File.Delete(cheminzip);
             };
         }
 

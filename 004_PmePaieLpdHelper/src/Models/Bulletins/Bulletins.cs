@@ -40,7 +40,8 @@ namespace PmePaieLpdHelper.Models.Bulletins
                 // Loads the whole file into memory; the Base64 text is about 4/3 of its size, for
                 // example 3 MB gives about 4 MB.
                 byte[] filebytes = new byte[fs.Length];
-                fs.Read(filebytes, 0, Convert.ToInt32(fs.Length));
+                // A single Read may return fewer bytes than asked, so it is repeated until the file is read.
+                for (int lu = 0, n; lu < filebytes.Length && (n = fs.Read(filebytes, lu, filebytes.Length - lu)) > 0; lu += n) { }
                 Content= Convert.ToBase64String(filebytes);
             }
            
