@@ -34,7 +34,7 @@ namespace ConnectImport.Core
         public static extern string ImportByImportTreeOptions([MarshalAs(UnmanagedType.LPWStr)] string aImportTree,
                                                             [MarshalAs(UnmanagedType.LPWStr)] string aUser,
                                                             [MarshalAs(UnmanagedType.LPWStr)] string aPassword,
-                                                            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
+                                                            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
                                                             int Options,
                                                             ProcDefShowProgress showProgressCallBack,
                                                              [MarshalAs(UnmanagedType.Bool)]bool GenerationLog);
@@ -47,7 +47,7 @@ namespace ConnectImport.Core
         public static extern string ImportFolderOptions([MarshalAs(UnmanagedType.LPWStr)] string folderToImport,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aUser,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aPassword,
-                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
+                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
                                                         int Options,
                                                          ProcDefShowProgress showProgressCallBack,
                                                          [MarshalAs(UnmanagedType.Bool)]bool GenerationLog,
@@ -61,7 +61,7 @@ namespace ConnectImport.Core
         public static extern string ImportByImportTreePreference([MarshalAs(UnmanagedType.LPWStr)] string aImportTree,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aUser,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aPassword,
-                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
+                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aCodeScenario,
                                                         ProcDefShowProgress showProgressCallBack,
                                                          [MarshalAs(UnmanagedType.Bool)]bool GenerationLog);
@@ -74,7 +74,7 @@ namespace ConnectImport.Core
         public static extern string ImportFolderPreference([MarshalAs(UnmanagedType.LPWStr)] string folderToImport,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aUser,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aPassword,
-                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
+                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aCodeScenario,
                                                         ProcDefShowProgress showProgressCallBack,
                                                          [MarshalAs(UnmanagedType.Bool)]bool GenerationLog,
@@ -95,7 +95,7 @@ namespace ConnectImport.Core
         public static extern string ImportByScenario(   [MarshalAs(UnmanagedType.LPWStr)] string ScenarioCode,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aUser,
                                                         [MarshalAs(UnmanagedType.LPWStr)] string aPassword,
-                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
+                                                        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4, ArraySubType = UnmanagedType.LPWStr)] string[] aPassSoc, int arraylength,
                                                         ProcDefShowProgress showProgressCallBack,
                                                         [MarshalAs(UnmanagedType.Bool)] bool GenerationLog);
 

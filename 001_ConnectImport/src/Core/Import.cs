@@ -151,8 +151,8 @@ namespace ConnectImport.Core
                 UserCredential.Password = _token;
             }
                 // The password BSTR is turned into a string at the call site and freed in finally.
-                IntPtr intptrUser = Marshal.SecureStringToBSTR(UserCredential.Password);
                 string[] strArrayPassSoc = importTree == null ? new string[0] : GetCnyPasswordList();
+                IntPtr intptrUser = Marshal.SecureStringToBSTR(UserCredential.Password);
             try
             {
                 // Precedence: a scenario code wins, then the folder when no tree is held, then the
@@ -188,8 +188,8 @@ namespace ConnectImport.Core
             }
             finally
             {
-                // Runs even when the native call throws, so the BSTR is always released.
-                Marshal.FreeBSTR(intptrUser);
+                // Runs even when the native call throws, so the BSTR is always zeroed and released.
+                Marshal.ZeroFreeBSTR(intptrUser);
             }
         }
 

@@ -30,8 +30,19 @@ namespace ConnectImport.Model
         [XmlAttribute(AttributeName = "Selected")]
         public bool Selected { get; set; }
 
+        private string formatGA;
         [XmlAttribute(AttributeName = "FormatGA")]
-        public string FormatGA { get; set; }
+        public string FormatGA
+        {
+            get { return formatGA; }
+            set
+            {
+                // IsSelected reads FormatGA, so both bindings are told.
+                formatGA = value;
+                RaisePropertyChange();
+                RaisePropertyChange("IsSelected");
+            }
+        }
 
         [XmlIgnore]
         public Company CompanyOwner { get; set; }
@@ -153,7 +164,7 @@ namespace ConnectImport.Model
                         if(f.ShowDialog() == true)
                         {
                             // Only a true dialog result changes FormatGA. Cancel or close leaves
-                            // it unchanged, and no change notification is raised.
+                            // it unchanged.
                             FormatGA = f.Response;
                         }
                     })
@@ -169,6 +180,7 @@ namespace ConnectImport.Model
     {
         [XmlText]
         public string errorMessage { get; set; }
+        [XmlIgnore]
         public string ErrorMessage
         {
             get

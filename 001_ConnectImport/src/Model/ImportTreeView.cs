@@ -10,6 +10,8 @@ namespace ConnectImport.Model
     public class ImportTreeView : GenericTreeViewObject
     { 
         public Companies children;
+        // Built once: a serializer made with a root attribute is not cached by the framework.
+        static readonly XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<Company>), new XmlRootAttribute("Companies"));
 
         public override string ToString()
         {
@@ -23,7 +25,6 @@ namespace ConnectImport.Model
             {
                 using (XmlWriter xmlWriter = XmlWriter.Create(memoryStream, settings))
                 {
-                    XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<Company>), new XmlRootAttribute("Companies"));
                     serializer.Serialize(xmlWriter, Children);
                     // Serialize flushes the writer, so the buffer is complete here even though the
                     // writer is still open.

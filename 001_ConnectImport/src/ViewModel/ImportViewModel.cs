@@ -1113,7 +1113,7 @@ namespace ConnectImport.ViewModel
                 if (-1 != itemCompany)
                 {
                     ProgressMaxCompany = itemCompany;
-                    progressCompany = 0;
+                    ProgressCompany = 0;
                 }
                 ProgressFile = 0;
                 ProgressMaxFile = itemFile;

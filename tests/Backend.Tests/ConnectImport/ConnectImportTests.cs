@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ConnectImport.Model;
 using System.IO;
 using System.Linq;
@@ -39,6 +40,16 @@ namespace Backend.Tests.ConnectImport
             Assert.Equal(new object[] { "Error", true, "GA1" }, new object[] { file.Status, file.Selected, file.FormatGA });
             Assert.Equal("Ligne 3 rejetée", file.Children.Single().ErrorMessage);
             Assert.Empty(back.Children[1].Children);
+        }
+
+        [Fact]
+        public void ChoosingAFormatNotifiesTheFormatAndTheSelection()
+        {
+            FileToImport file = new FileToImport { Name = "paie.xlsx", FormatGA = "" };
+            List<string> changed = new List<string>();
+            file.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            file.FormatGA = "GA1";
+            Assert.Equal(new[] { "FormatGA", "IsSelected" }, changed);
         }
 
         // Import is internal and GetOptions private: they are reached by reflection.
