@@ -102,11 +102,10 @@ namespace Sage.EdiPostFront
                     }
                 }
             }
-            catch (WebException ex)
+            // A timeout or DNS failure has no response: the catch below gives the URL message.
+            catch (WebException ex) when (ex.Response != null)
             {
                 exception = ex;
-                // Assumes the WebException carries a response; a timeout or DNS failure has none,
-                // and this line would throw out of the catch block.
                 using (var reader = new StreamReader(ex.Response.GetResponseStream()))
                 {
                     var task = reader.ReadToEnd();
@@ -165,7 +164,7 @@ namespace Sage.EdiPostFront
                     return response.StatusCode == HttpStatusCode.OK;
                 }
             }
-            catch (WebException wex)
+            catch (WebException wex) when (wex.Response != null)
             {
                 _manager.LastException = wex;
                 using (var reader = new StreamReader(wex.Response.GetResponseStream()))
@@ -305,7 +304,7 @@ namespace Sage.EdiPostFront
                     }
                 }
             }
-            catch (WebException wex)
+            catch (WebException wex) when (wex.Response != null)
             {
                 using (var reader = new StreamReader(wex.Response.GetResponseStream()))
                 {
@@ -402,12 +401,11 @@ namespace Sage.EdiPostFront
             {
                 if (!_manager.OnLine)
                 {
-                    // Connects only when not already online. The last exception is round-tripped
-                    // through JSON to get a separate Exception instance.
+                    // Connects only when not already online. The last exception is kept as it is, so
+                    // its inner exception keeps its type for the test below.
                     if (!_manager.OAuthHelper.Connect(!EnumExtenstions.IsPlatform(_manager.Environment.Identity.Mode)) && _manager.LastException != null)
                     {
-                        var serialized = JsonConvert.SerializeObject(_manager.LastException);
-                        exception = JsonConvert.DeserializeObject<Exception>(serialized);
+                        exception = _manager.LastException;
                     }
                 }
                 // Stops only when connecting failed and there is no token. With a token left from

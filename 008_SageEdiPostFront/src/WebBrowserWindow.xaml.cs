@@ -98,6 +98,8 @@ namespace Sage.EdiPostFront
             else if (e.Uri.Contains(ActionRegister))
             {
                 this.Result = OpenAccountLoginStaticResult.Register;
+                // Registration is done: no abandon warning, though the source still names its page.
+                ForceClose = true;
                 Close();
             }
             else if (e.Uri.Contains(ActionConnect))

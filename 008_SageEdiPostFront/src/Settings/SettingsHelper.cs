@@ -87,22 +87,30 @@ namespace Sage.EdiPostFront.Settings
         }
 
         /// <summary>
-        /// Sets ExtraSettings to null first, so a deleted file clears the settings and readers may
-        /// briefly see null during a reload. Invalid JSON throws out of the watcher thread.
+        /// Sets ExtraSettings once the file is read, so a deleted file clears the settings and readers
+        /// never see null during a reload. A file that cannot be read keeps the settings read last.
         /// </summary>
         static void LoadExtraSettings()
         {
-            ExtraSettings = null;
+            ExtraSettings extraSettings = null;
             var fileInfo = ExtraSettingsFileInfo();
             if (fileInfo != null)
             {
                 // Reading a file while its writer still has it open can throw, since a single save
-                // can raise several Changed events.
-                using (var fileReader = File.OpenText(fileInfo.FullName))
+                // can raise several Changed events; the save that completes it raises one more.
+                try
                 {
-                    ExtraSettings = JsonConvert.DeserializeObject<ExtraSettings>(fileReader.ReadToEnd());
+                    using (var fileReader = File.OpenText(fileInfo.FullName))
+                    {
+                        extraSettings = JsonConvert.DeserializeObject<ExtraSettings>(fileReader.ReadToEnd());
+                    }
+                }
+                catch (Exception)
+                {
+                    return;
                 }
             }
+            ExtraSettings = extraSettings;
         }
     }
 }

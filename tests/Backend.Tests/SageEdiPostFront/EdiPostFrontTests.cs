@@ -4,8 +4,10 @@ using Sage.EdiPostFront;
 using Sage.EdiPostFront.Settings;
 using Sage.EdiPostFront.Settings.Model;
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using Xunit;
 
 namespace Backend.Tests.SageEdiPostFront
@@ -97,6 +99,30 @@ namespace Backend.Tests.SageEdiPostFront
         }
 
         [Fact]
+        public void AServerOutOfReachIsNamedInTheMessage()
+        {
+            // Nothing listens on port 1: the connection is refused and the WebException has no response.
+            var manager = new EdiPostFrontManager(new SignIn(), new EdiEnvironment { EdiDeclaratifPortal = "http://127.0.0.1:1" });
+            var helper = new PostAzureHelper(manager);
+            manager.CustomerCode = "C1";
+            Assert.False(helper.IsAuthorized(TypeFlux.Dsn, "C1"));
+            Assert.Equal("Erreur de communication : veuillez vérifier votre accès à l’url \r\n http://127.0.0.1.", manager.LastErrorMessage);
+            Assert.Equal("", helper.Post(TypeFlux.Dsn, new Flux(), "flux"));
+            Assert.Equal("Erreur de communication : veuillez vérifier votre accès à l’url \r\n http://127.0.0.1.", manager.LastErrorMessage);
+            // The metadata post, the last step after the upload.
+            object[] args = { TypeFlux.Dsn, "C1", "{}", null, null };
+            Assert.Null(typeof(PostAzureHelper).GetMethod("SendRequestRessource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, args));
+            Assert.Equal("Erreur de transmission : veuillez vérifier votre accès à l’url \r\n http://127.0.0.1.", args[4]);
+
+            // Signing in failed because the identity server could not be reached.
+            helper = Build(new SignIn { AccessToken = "" }, out manager);
+            manager.CustomerCode = "C1";
+            manager.LastException = new Exception("Connect", new WebException("Unreachable"));
+            Assert.Equal("", helper.Post(TypeFlux.Dsn, new Flux(), "flux"));
+            Assert.StartsWith("Service actuellement indisponible", manager.LastErrorMessage);
+        }
+
+        [Fact]
         public void EmptyCustomerCodeIsRefusedBeforeTheServer()
         {
             var signIn = new SignIn();
@@ -122,6 +148,12 @@ namespace Backend.Tests.SageEdiPostFront
             var qa = new EdiEnvironment { Name = "Qa" };
             environments = new EdiEnvironments { List = { qa, local } };
             Assert.Same(qa, environments.GetDefaultEdiEnvironment());
+
+            // A reload while the editor still holds the file keeps the settings read last.
+            var settings = SettingsHelper.ExtraSettings;
+            using (File.Open(SettingsHelper.ExtraSettingsFileInfo().FullName, FileMode.Open, FileAccess.Read, FileShare.None))
+                typeof(SettingsHelper).GetMethod("LoadExtraSettings", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Assert.Same(settings, SettingsHelper.ExtraSettings);
         }
     }
 }
