@@ -71,9 +71,7 @@ namespace Sage.HR
 
             set
             {
-                // The interface GUID is appended to the stored value, so reading CustomerId back
-                // returns the value plus that GUID, not what was set.
-                base.CustomerId = value + typeof(ISageHRManager).GUID.ToString();
+                base.CustomerId = value;
             }
         }
 

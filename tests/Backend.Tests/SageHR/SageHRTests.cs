@@ -1,3 +1,4 @@
+using PmePaieApiClient.ApiClient;
 using PmePaieApiClient.COMModels;
 using Sage.HR.ComModels;
 using Sage.HR.ConnectedBridge.ComModels.ConnectedBridge;
@@ -94,6 +95,10 @@ namespace Backend.Tests.SageHR
             Assert.Equal(409, payroll.LastHttpErrorCode);
             payslip.TotalGross = 2900m;
             Assert.True(payroll.UpdatePayslip(employee, id, payslip, Pdf()));
+            // A file that cannot be sent fails the creation and the update.
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            Assert.Null(payroll.CreatePayslip(employee, payslip, missing));
+            Assert.False(payroll.UpdatePayslip(employee, id, payslip, missing));
             Assert.True(payroll.DeletePayslip(employee, id));
             Assert.False(payroll.DeletePayslip(employee, id));
             Assert.Equal(404, payroll.LastHttpErrorCode);
@@ -144,6 +149,15 @@ namespace Backend.Tests.SageHR
             Assert.Equal("perso", employee.PersPhoneNumber.Number);
             Assert.Equal("a@exemple.fr", employee.ProEmail.Email);
             Assert.Null(employee.PersEmail);
+        }
+
+        [Fact]
+        public void Manager_CustomerIdKeptAsSetForTheLogKey()
+        {
+            var manager = Manager();
+            manager.CustomerId = "CLI-42";
+            Assert.Equal("CLI-42", manager.CustomerId);
+            Assert.Equal("CLI-42", ApiClientManager.CustomerId);
         }
 
         [Fact]

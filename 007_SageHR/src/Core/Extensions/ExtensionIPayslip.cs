@@ -55,14 +55,11 @@ namespace Sage.HR.Core.Extensions
         /// </summary>
         public static PayslipUpdateRequestBody ToPayslipUpdateBody(this IPayslip payslip)
         {
-            // The Reference here uses two-digit years. For a period from 1 to 31 March 2024 it
-            // reads "Bulletin du 01/03/24 au 31/03/24", while the create body gives "01/03/2024".
-            // The two texts therefore differ for the same period.
             return new PayslipUpdateRequestBody()
             {
                 SuppressNotifications = true,
                 Status = EnPayslipStatus.Published,
-                Reference = $"Bulletin du {payslip.PeriodStartDate.ToString("dd/MM/yy")} au {payslip.PeriodEndDate.ToString("dd/MM/yy")}",
+                Reference = $"Bulletin du {payslip.PeriodStartDate.ToString("dd/MM/yyyy")} au {payslip.PeriodEndDate.ToString("dd/MM/yyyy")}",
                 FirstNames = payslip.FirstNames,
                 LastNames = payslip.LastNames,
                 TotalGross = payslip.TotalGross,

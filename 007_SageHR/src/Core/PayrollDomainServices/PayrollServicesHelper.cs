@@ -65,7 +65,8 @@ namespace Sage.HR.Core.PayrollDomainServices
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/pdf");
                     // A new HttpClient is used here instead of the named factory client, so this
                     // PUT carries none of the bearer token or Atlas headers set on the API client.
-                    response = new HttpClient().PutAsync(url, content).Result;
+                    using (HttpClient client = new HttpClient())
+                        response = client.PutAsync(url, content).Result;
                 }
                 
                 if(response != null)
@@ -176,10 +177,10 @@ namespace Sage.HR.Core.PayrollDomainServices
                 // The new payslip must exist on the server before its file can be uploaded,
                 // because the upload path needs its id.
                 string payslipId = result.Id.ToString();
-                // The result of the upload is ignored. A failed upload is recorded through
-                // CatchException, yet the new id is still returned, so callers should check the
-                // last error as well.
-                UploadPayslip(employeeId, payslipId, fileName, false);
+                // A failed upload is recorded through CatchException and gives null, as any other
+                // failure, although the payslip record stays on the server without its file.
+                if (!UploadPayslip(employeeId, payslipId, fileName, false))
+                    return null;
 
                 return payslipId;
             }
@@ -218,8 +219,9 @@ namespace Sage.HR.Core.PayrollDomainServices
                      ,  payslip.ToPayslipUpdateBody()
                 );
 
-                // As in CreatePayslip, a failed upload here does not change the true return value.
-                UploadPayslip(employeeId, payslipId, fileName, true);
+                // As in CreatePayslip, a failed upload makes the update fail.
+                if (!UploadPayslip(employeeId, payslipId, fileName, true))
+                    return false;
 
                 return true;
             }

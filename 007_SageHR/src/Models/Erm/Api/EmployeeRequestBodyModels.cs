@@ -83,7 +83,7 @@ namespace Sage.HR.Models.Erm.Api
     }
     public class EmployeeAdditionalRegistrationNumberRequestBody
     {
-        public EmployeeAdditionalRegistrationNumberRequestBody RegistrationNumberType { get; set; }
+        public EmployeeAdditionalRegistrationNumberTypeRequestBody RegistrationNumberType { get; set; }
         public string RegistrationNumber { get; set; }
         public EnVerified Verified { get; set; }
     }

@@ -27,7 +27,7 @@ namespace Sage.HR.Models.OrgService.Api
         [MaxLength(255)]
         public string Email { get; set; }
         public bool AutoAccept { get; set; }
-        [MaxLength(0)]
+        [MinLength(1)]
         public List<OrgServiceBusinessInvitationEmployeeRole> Roles { get; set; }
 
 
