@@ -24,10 +24,11 @@ namespace Sage.CloudID.Helper
             Registry.ClassesRoot.DeleteSubKeyTree($"CLSID\\{CLSID}\\InprocServer32", false);
 
             using (RegistryKey clsid = Registry.ClassesRoot.CreateSubKey($"CLSID\\{CLSID}")){
-                RegistryKey localServer = clsid.CreateSubKey("LocalServer32");
-                // The default value of LocalServer32 is the path COM launches; moving the
-                // executable requires registering again.
-                localServer?.SetValue(null, EXE_PATH);
+                using (RegistryKey localServer = clsid.CreateSubKey("LocalServer32")){
+                    // The default value of LocalServer32 is the path COM launches; moving the
+                    // executable requires registering again.
+                    localServer?.SetValue(null, EXE_PATH);
+                }
             }
 
             ConsoleHelper.WriteLine("Enregistrement terminé.");

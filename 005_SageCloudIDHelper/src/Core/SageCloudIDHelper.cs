@@ -103,7 +103,8 @@ namespace Sage.CloudID.Helper.Core
         /// </summary>
         private void ClearStoredAccessToken()
         {
-            // Assumes ConnectionAsync has run, since _tokenStorage is only created there.
+            // Assumes ConnectionAsync or LogoutAsync has run, since _tokenStorage is only created
+            // there.
             string clientId = _clientID!.Trim();
             string audience = _audience!.Trim();
 
@@ -147,13 +148,10 @@ namespace Sage.CloudID.Helper.Core
 
         public async Task<bool> ConnectionAsync(bool showGui)
         {
-            // A second call while one is running cancels the pending request and fails itself, so
-            // both calls end up without a token.
+            // A second call while one is running fails itself and leaves the pending request
+            // running.
             if (_cancellationTokenSource != null)
             {
-                _cancellationTokenSource.Cancel();
-                _cancellationTokenSource.Dispose();
-                _cancellationTokenSource = null;
                 LastError = "Request token already in progress";
                 return false;
             }
@@ -260,14 +258,16 @@ namespace Sage.CloudID.Helper.Core
         {
             try
             {
+                // Before any sign-in, the storage is opened here so the refresh token kept on disk
+                // is cleared too.
+                _tokenStorage ??= new TokenStorage("");
                 IOAuth oauth = BuildOAuthClient();
 
                 // This replaces any source held by a running sign-in without cancelling it.
                 _cancellationTokenSource = new CancellationTokenSource();
                 var clientFactory = BuildBrowserAuth0WPFClientFactory();
                 CancellationToken cancellationToken = _cancellationTokenSource.Token;
-                // A failure here throws straight to the caller without setting LastError; local
-                // tokens are cleared only after the server-side logout returns.
+                // Local tokens are cleared only after the server-side logout returns.
                 LogoutResult result = await oauth.LogoutAsync(
                     clientFactory,
                     false, //Operate Silently
@@ -278,6 +278,21 @@ namespace Sage.CloudID.Helper.Core
                 ClearStoredRefreshToken();
 
                 return true;
+            }
+            catch (OAuthCloudIDWebException ex)
+            {
+                LastError = $"Cloud ID Error [{ex.Error}]: {ex.Message}";
+                return false;
+            }
+            catch (OAuthException ex)
+            {
+                LastError = $"Error [{ex.GetType().Name}]: {ex.Message}";
+                return false;
+            }
+            catch (Exception ex)
+            {
+                LastError = $"Error: {ex.Message}";
+                return false;
             }
             finally
             {

@@ -132,6 +132,13 @@ namespace Sage.CloudID.Helper.Core
             
             webView.CoreWebView2.Navigate(options.StartUrl);
 
+            // A cancelled token cancels the task and closes the window.
+            using var registration = cancellationToken.Register(() => window.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                tcs.TrySetCanceled();
+                window.Close();
+            })));
+
             return await tcs.Task;
         }
 

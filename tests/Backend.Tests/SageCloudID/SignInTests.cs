@@ -6,6 +6,8 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using IdentityModel.OidcClient.Browser;
+using Sage.CloudID.Helper.ComModels;
+using Sage.CloudID.Helper.Core;
 using Sage.CloudID.OAuthClient;
 using Sage.CloudID.OAuthClient.Exceptions;
 using Sage.CloudID.OAuthClient.Storage;
@@ -112,6 +114,15 @@ namespace Backend.Tests.SageCloudID
             RefreshTokens().Clear("client-1", Scope, "payroll-api", "");
             Assert.Null(RefreshTokens().Read("client-1", Scope, "payroll-api", ""));
             await Assert.ThrowsAsync<OAuthException>(() => Authorise(false));
+        }
+
+        [Fact]
+        public async Task HelperLogoutBeforeAnySignInReportsItsFailureInLastError()
+        {
+            // The helper's sign-out window needs WPF, which Mono lacks: the failure comes back as false and LastError.
+            var helper = new SageCloudIDHelper(EnSageCloudIDEnvironment.Dev, "client-1", "payroll", "payroll-api");
+            Assert.False(await helper.LogoutAsync());
+            Assert.NotEmpty(helper.LastError);
         }
     }
 }
