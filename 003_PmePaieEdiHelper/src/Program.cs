@@ -30,7 +30,10 @@ namespace PmePaieEdiHelper
             Registry.ClassesRoot.DeleteSubKeyTree($@"CLSID\{CLSID}\InprocServer32", false);
             using (var clsidKey = Registry.ClassesRoot.CreateSubKey($@"CLSID\{CLSID}"))
             {
-                clsidKey.CreateSubKey("LocalServer32")?.SetValue(null, $"{EXE_PATH}");
+                using (var localServerKey = clsidKey.CreateSubKey("LocalServer32"))
+                {
+                    localServerKey?.SetValue(null, $"{EXE_PATH}");
+                }
             }
 
             ConsoleHelper.WriteLine("Enregistrement terminé.");

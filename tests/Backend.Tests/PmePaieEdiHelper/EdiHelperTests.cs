@@ -1,3 +1,4 @@
+using PmePaieApiClient.ApiClient;
 using PmePaieEdiHelper;
 using PmePaieEdiHelper.ComModels;
 using Newtonsoft.Json.Linq;
@@ -69,6 +70,14 @@ namespace Backend.Tests.PmePaieEdiHelper
             Assert.Equal(new[] { "siret invalide", "siret inconnu" }, declares.Skip(1).Select(d => d.message));
             Assert.Equal(new[] { new DateTime(2026, 1, 5), new DateTime(2026, 2, 5) }, declares[0].bpijItems.Select(i => i.publication));
             Assert.Contains("Publié le 05/02/2026", helper.DownloadFile(declares[0].bpijItems[1].fileToken));
+        }
+
+        [Fact]
+        public void Manager_CustomerIdKeptAsSetForTheLogKey()
+        {
+            Manager.CustomerId = "CLI-42";
+            Assert.Equal("CLI-42", Manager.CustomerId);
+            Assert.Equal("CLI-42", ApiClientManager.CustomerId);
         }
 
         [Fact]

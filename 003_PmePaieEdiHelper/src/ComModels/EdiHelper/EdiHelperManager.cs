@@ -29,9 +29,7 @@ namespace PmePaieEdiHelper
         new public string CustomerId
         {
             get => base.CustomerId;
-            // The interface Guid is appended to every value written, so reading it back never
-            // returns the value that was set.
-            set => base.CustomerId = value + typeof(IEdiHelperManager).GUID.ToString();
+            set => base.CustomerId = value;
         }
 
         new public string Key

@@ -48,8 +48,10 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
                         var xmlXslRapport = JsonConvert.DeserializeXmlNode (((JObject) neoRes).ToString ()).InnerXml;
 
                         Processor processor = new Processor ();
-                        XsltTransformer compiledTransformer =
-                            processor.NewXsltCompiler ().Compile (new StreamReader (dossier + "/NEORES.xsl")).Load ();
+                        XsltTransformer compiledTransformer;
+                        using (var xsl = new StreamReader (dossier + "/NEORES.xsl")) {
+                            compiledTransformer = processor.NewXsltCompiler ().Compile (xsl).Load ();
+                        }
                         compiledTransformer.SetInputStream (
                             new MemoryStream (
                                 Encoding.UTF8.GetBytes (xmlXslRapport), false),
