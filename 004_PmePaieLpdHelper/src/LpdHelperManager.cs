@@ -39,11 +39,12 @@ namespace PmePaieLpdHelper
         /// </summary>
         public new string CustomerId
         {
-            get => base.CustomerId;
-            // The stored value is always the given identifier followed by the GUID of
-            // ILdpHelperManager, so reading it back never returns exactly what was assigned.
-            set => base.CustomerId = value + typeof(ILdpHelperManager).GUID.ToString();
+            get => customerId;
+            // The GUID of ILdpHelperManager is appended to the value handed to the log key only;
+            // reading returns the value that was set.
+            set => base.CustomerId = (customerId = value) + typeof(ILdpHelperManager).GUID.ToString();
         }
+        private string customerId = "";
 
         /// <summary>
         /// Clé délivrée par POST Activate pour utiliser de l'API

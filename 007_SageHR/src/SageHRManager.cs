@@ -66,14 +66,18 @@ namespace Sage.HR
         {
             get
             {
-                return base.CustomerId;
+                return customerId;
             }
 
             set
             {
-                base.CustomerId = value;
+                customerId = value;
+                // The interface GUID is appended to the value handed to the log key only; reading
+                // CustomerId back returns the value that was set.
+                base.CustomerId = value + typeof(ISageHRManager).GUID.ToString();
             }
         }
+        private string customerId = "";
 
         public string Key
         {

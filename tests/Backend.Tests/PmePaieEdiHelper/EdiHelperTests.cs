@@ -73,11 +73,11 @@ namespace Backend.Tests.PmePaieEdiHelper
         }
 
         [Fact]
-        public void Manager_CustomerIdKeptAsSetForTheLogKey()
+        public void Manager_CustomerIdReadsBackAsSetAndSaltsTheLogKey()
         {
             Manager.CustomerId = "CLI-42";
             Assert.Equal("CLI-42", Manager.CustomerId);
-            Assert.Equal("CLI-42", ApiClientManager.CustomerId);
+            Assert.Equal("CLI-42" + typeof(IEdiHelperManager).GUID, ApiClientManager.CustomerId);
         }
 
         [Fact]

@@ -152,12 +152,12 @@ namespace Backend.Tests.SageHR
         }
 
         [Fact]
-        public void Manager_CustomerIdKeptAsSetForTheLogKey()
+        public void Manager_CustomerIdReadsBackAsSetAndSaltsTheLogKey()
         {
             var manager = Manager();
             manager.CustomerId = "CLI-42";
             Assert.Equal("CLI-42", manager.CustomerId);
-            Assert.Equal("CLI-42", ApiClientManager.CustomerId);
+            Assert.Equal("CLI-42" + typeof(ISageHRManager).GUID, ApiClientManager.CustomerId);
         }
 
         [Fact]

@@ -28,9 +28,12 @@ namespace PmePaieEdiHelper
 
         new public string CustomerId
         {
-            get => base.CustomerId;
-            set => base.CustomerId = value;
+            get => customerId;
+            // The interface Guid is appended to the value handed to the log key only; reading
+            // returns the value that was set.
+            set => base.CustomerId = (customerId = value) + typeof(IEdiHelperManager).GUID.ToString();
         }
+        private string customerId = "";
 
         new public string Key
         {
