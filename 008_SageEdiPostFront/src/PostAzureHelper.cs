@@ -308,20 +308,20 @@ namespace Sage.EdiPostFront
             {
                 using (var reader = new StreamReader(wex.Response.GetResponseStream()))
                 {
-                    var task = reader.ReadToEnd();
+                    var errorBody = reader.ReadToEnd();
                     // Unlike the authorization calls, this error body is nested as { Error: {
                     // Message } }.
                     var parseError = new { Error = new { Message = string.Empty } };
                     var result = parseError;
                     try
                     {
-                        result = JsonConvert.DeserializeAnonymousType(task, parseError);
+                        result = JsonConvert.DeserializeAnonymousType(errorBody, parseError);
                     }
                     catch (Exception jex)
                     {
                         // An unparseable error body is still shown to the user, together with the
                         // parser message.
-                        result = new { Error = new { Message = "Error deserialization error (" + jex.Message + "):" + task } };
+                        result = new { Error = new { Message = "Error deserialization error (" + jex.Message + "):" + errorBody } };
                     }
                     if (result != null && result.Error != null && !string.IsNullOrEmpty(result.Error.Message))
                     {
@@ -444,10 +444,10 @@ namespace Sage.EdiPostFront
                     NullValueHandling = NullValueHandling.Ignore,
                 };
 
-                var testModel = JsonConvert.SerializeObject(fluxMetaData, serializerSettings);
+                var fluxMetaDataJson = JsonConvert.SerializeObject(fluxMetaData, serializerSettings);
 
 
-                return SendRequestRessource(type, customerCode, testModel, out exception, out errorMessage);
+                return SendRequestRessource(type, customerCode, fluxMetaDataJson, out exception, out errorMessage);
             }
             catch (Exception ex)
             {
