@@ -16,7 +16,7 @@ namespace Sage.EdiPostFront
         /// Directory holding the assembly that declares EdiPostFront. It is set before the
         /// AssemblyResolve handler is attached, so the handler never sees it null.
         /// </summary>
-        private static string AssemblyLocation;
+        private static string AssemblyDirectory;
 
         /// <summary>
         /// Force ServicePointManager initialization
@@ -44,7 +44,7 @@ namespace Sage.EdiPostFront
         private static void ConfigureAssemblyResolution()
         {
             // Store the DLL location
-            AssemblyLocation = Path.GetDirectoryName(typeof(EdiPostFront).Assembly.Location);
+            AssemblyDirectory = Path.GetDirectoryName(typeof(EdiPostFront).Assembly.Location);
 
             // Pre-load all dependency assemblies
             PreloadLocalAssemblies();
@@ -59,15 +59,15 @@ namespace Sage.EdiPostFront
         private static void PreloadLocalAssemblies()
         {
             // Get all assemblies referenced by this assembly
-            var assemblyInfo = typeof(EdiPostFront).Assembly;
+            var thisAssembly = typeof(EdiPostFront).Assembly;
 
             // Loads each direct reference once at start-up. A failure is only traced, so a missing
             // dependency shows up later, through the resolve handler or a load error at first use.
-            foreach (var assemblyName in assemblyInfo.GetReferencedAssemblies())
+            foreach (var assemblyName in thisAssembly.GetReferencedAssemblies())
             {
                 try
                 {
-                    var assembly = Assembly.Load(assemblyName);
+                    Assembly.Load(assemblyName);
                     Trace.WriteLine($"Preloaded: {assemblyName.FullName}");
                 }
                 catch (Exception ex)
@@ -99,7 +99,7 @@ namespace Sage.EdiPostFront
                 return null;
 
             // Check if the assembly file exists in our DLL directory
-            var assemblyPath = Path.Combine(AssemblyLocation, $"{simpleName}.dll");
+            var assemblyPath = Path.Combine(AssemblyDirectory, $"{simpleName}.dll");
             var exists = File.Exists(assemblyPath);
 
             // For framework assemblies NOT physically present, let the runtime handle it
