@@ -21,17 +21,17 @@ namespace PmePaieApiClient.Core.Client
 
             foreach (var prop in GetType().GetProperties())
             {
-                var isRequired = prop.GetCustomAttribute(typeof(RequiredAttribute));
-                var displayName = prop.GetCustomAttribute(typeof(System.ComponentModel.DisplayNameAttribute));
+                var requiredAttribute = prop.GetCustomAttribute(typeof(RequiredAttribute));
+                var displayNameAttribute = prop.GetCustomAttribute(typeof(System.ComponentModel.DisplayNameAttribute));
                 // A property that lacks either attribute is skipped without notice.
-                if (isRequired != null && displayName != null)
+                if (requiredAttribute != null && displayNameAttribute != null)
                 {
-                    var displayname = (displayName as System.ComponentModel.DisplayNameAttribute).DisplayName;
+                    var displayName = (displayNameAttribute as System.ComponentModel.DisplayNameAttribute).DisplayName;
                     // A null value on a required property throws here, since ToString is called on
                     // it directly.
                     newContent.Add(
                             new StringContent(prop.GetValue(this).ToString()),
-                            displayname
+                            displayName
                         );
                 }
             }
