@@ -54,7 +54,7 @@ namespace PmePaieApiClient.Core
 
         private AesCryptoServiceProvider aes;
         private ICryptoTransform cryptor;
-        private CryptoStreamWriter cryptoStream;
+        private CryptoStreamWriter cryptoWriter;
 
 
         private long GetK2(int intValue)
@@ -132,11 +132,11 @@ namespace PmePaieApiClient.Core
             fileStream.Write(ivBytes, 0, ivBytes.Length);
 
             cryptor = aes.CreateEncryptor(aes.Key, ivBytes);
-            var cryptoStreamTemp = new CryptoStream(fileStream, cryptor, CryptoStreamMode.Write);
-            cryptoStream = new CryptoStreamWriter(cryptoStreamTemp);
-            cryptoStream.AutoFlush = true;
+            var cryptoStream = new CryptoStream(fileStream, cryptor, CryptoStreamMode.Write);
+            cryptoWriter = new CryptoStreamWriter(cryptoStream);
+            cryptoWriter.AutoFlush = true;
             // Hands the encrypting writer to the base appender so every log line goes through it.
-            base.SetQWForFiles(cryptoStream);
+            base.SetQWForFiles(cryptoWriter);
         }
     }
 }
