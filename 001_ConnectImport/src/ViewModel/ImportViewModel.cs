@@ -206,10 +206,10 @@ namespace ConnectImport.ViewModel
                         // This is valid only while the tree is an ImportTreeView. It creates one
                         // subfolder per company under the import folder, then rescans so the new
                         // folders appear.
-                        foreach (Company ici in ((ImportTreeView)importTree).Children)
+                        foreach (Company company in ((ImportTreeView)importTree).Children)
                         {
-                            if (!Directory.Exists(Path.Combine(importFolder, ici.DisplayNameSpc)))
-                                Directory.CreateDirectory(Path.Combine(importFolder, ici.DisplayNameSpc));
+                            if (!Directory.Exists(Path.Combine(importFolder, company.DisplayNameSpc)))
+                                Directory.CreateDirectory(Path.Combine(importFolder, company.DisplayNameSpc));
                         }
                         ImportFolder = importFolder;
                     });
@@ -624,10 +624,10 @@ namespace ConnectImport.ViewModel
                         RaisePropertyChange("Scenario_IsEnabled");
                         // Each company and each of its files is told to re-read IsWrittable so
                         // their controls follow the new edit state.
-                        foreach (Company ici in ((ImportTreeView)importTree).Children)
+                        foreach (Company company in ((ImportTreeView)importTree).Children)
                         {
-                            ici.RaisePropertyChange("IsWrittable");
-                            foreach (FileToImport file in ici.Children)
+                            company.RaisePropertyChange("IsWrittable");
+                            foreach (FileToImport file in company.Children)
                                 file.RaisePropertyChange("IsWrittable");
                         }
                     });
@@ -923,10 +923,10 @@ namespace ConnectImport.ViewModel
         /// </summary>
         private void SelectUnselectAllCompany(ImportTreeView importTree, bool selectState)
         {
-            foreach (Company ici in importTree.Children)
+            foreach (Company company in importTree.Children)
             {
-                ici.IsSelected = selectState;
-                foreach (FileToImport file in ici.ListFileToImport)
+                company.IsSelected = selectState;
+                foreach (FileToImport file in company.ListFileToImport)
                 {
                     file.Selected = selectState;
                 }
@@ -1397,8 +1397,7 @@ namespace ConnectImport.ViewModel
                         if (!isScenarioEditable || scenarioCode.Equals("")) { 
                             // Retreive histories
                             historyManager.GetAllHistory();
-                            Histories lh = historyManager.ImportHistories;
-                            ImportTree = lh;
+                            ImportTree = historyManager.ImportHistories;
                             ImportTool_Visibility = Visibility.Collapsed;
                         }
                     });
@@ -1432,8 +1431,8 @@ namespace ConnectImport.ViewModel
                         }
                         else
                         {
-                            string t = ConnectImport.Core.ConnectImportDll.CreateUpdateAccountServices((string)ApplicationSettings.GetSetting("PTools_Path"));
-                            InputBox ib = new InputBox("Veuillez conserver ce token", "Compte de service", t);
+                            string token = ConnectImport.Core.ConnectImportDll.CreateUpdateAccountServices(ApplicationSettings.GetSetting("PTools_Path"));
+                            InputBox ib = new InputBox("Veuillez conserver ce token", "Compte de service", token);
                             ib.ShowDialog();
                         }
 
