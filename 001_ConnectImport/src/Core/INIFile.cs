@@ -30,7 +30,7 @@ namespace ConnectImport.Core
             // Reads into a 255-character buffer, so longer values come back cut short. A missing
             // key or section gives "".
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
+            GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
             return temp.ToString();
         }
     }

@@ -73,11 +73,9 @@ namespace ConnectImport.Core
                 // Cleared first so a new value replaces the old one instead of extending it. A
                 // null value throws.
                 _token.Clear();
-                string s = value;
-                for(int i=0; i<s.Length; i++)
+                for(int i=0; i<value.Length; i++)
                 {
-                    char c = s[i];
-                    _token.AppendChar(c);
+                    _token.AppendChar(value[i]);
                 }
             }
         }
