@@ -36,9 +36,9 @@ namespace ConnectImport.Model
         /// The argument is the tree's XML text, not a folder path. It must deserialize as
         /// Companies.
         /// </summary>
-        public ImportTreeView(string importFolder)
+        public ImportTreeView(string importTreeXml)
         {
-            StringReader sr = new StringReader(importFolder);
+            StringReader sr = new StringReader(importTreeXml);
             XmlSerializer serializer = new XmlSerializer(typeof(Companies));
             children = (Companies)serializer.Deserialize(sr);
         }
