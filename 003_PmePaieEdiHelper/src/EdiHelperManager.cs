@@ -41,16 +41,16 @@ namespace PmePaieEdiHelper
             set => base.Key = value;
         }
 
-        private bool _l;
+        private bool _logEnable;
         /// <summary>
         /// Keeps its own copy and also switches logging on the base class, so both always agree.
         /// </summary>
         public new bool LogEnable
         {
-            get => _l;
+            get => _logEnable;
             set
             {
-                _l = value;
+                _logEnable = value;
                 base.EnableLog = value;
             }
         }
