@@ -28,12 +28,12 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
 
         public override void WriteJson (JsonWriter writer, object value, JsonSerializer serializer)
         {
-            JToken t = JToken.FromObject (value);
-            if (t.Type != JTokenType.Object) {
-                t.WriteTo (writer);
+            JToken token = JToken.FromObject (value);
+            if (token.Type != JTokenType.Object) {
+                token.WriteTo (writer);
             } else {
-                JObject o = (JObject) t;
-                foreach (var rapport in o.SelectTokens ("Bilans[*].StatusDetails.StatusDetail..AssesmentDocument")) {
+                JObject root = (JObject) token;
+                foreach (var rapport in root.SelectTokens ("Bilans[*].StatusDetails.StatusDetail..AssesmentDocument")) {
                     var NeoResTeste = rapport.SelectToken ("IsNEORes");
                     // Documents flagged IsNEORes are rendered through NEORES.xsl and stored as
                     // base64 of the UTF-8 result.
@@ -59,10 +59,10 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
                         compiledTransformer.SetParameter (new QName ("path_fichier_transcos"), new XdmAtomicValue (dossier + "/transcodification_XSL.xml"));
 
                         using (var stringWriter = new PmePaieEdiHelper.Models.EdiPortalServices.Utf8StringWriter ()) {
-                            Serializer serializer1 = processor.NewSerializer (stringWriter);
-                            serializer1.SetOutputProperty(Serializer.INDENT, "yes");
+                            Serializer resultSerializer = processor.NewSerializer (stringWriter);
+                            resultSerializer.SetOutputProperty(Serializer.INDENT, "yes");
 
-                            compiledTransformer.Run (serializer1);
+                            compiledTransformer.Run (resultSerializer);
                             neoRes.Replace (
                                 new JValue (
                                     Convert.ToBase64String (Encoding.UTF8.GetBytes (stringWriter.ToString ()))));
@@ -95,7 +95,7 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices
                     }
                 }
 
-                ((JToken)o).WriteTo(writer);
+                root.WriteTo(writer);
             }
         }
     }
