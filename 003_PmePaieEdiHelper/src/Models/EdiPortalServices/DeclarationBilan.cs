@@ -29,8 +29,8 @@ namespace PmePaieEdiHelper.Models.EdiPortalServices {
         /// </summary>
         public DeclarationBilan () {
             _bilans = new XmlDocument ();
-            XmlElement _listBilan = _bilans.CreateElement ("StatusDetails");
-            _bilans.AppendChild (_listBilan);
+            XmlElement listBilan = _bilans.CreateElement ("StatusDetails");
+            _bilans.AppendChild (listBilan);
             LastModificationDateTime = DateTime.MinValue;
         }
 
