@@ -97,7 +97,7 @@ namespace PmePaieEdiHelper
                 // Blocks the main thread forever; the process ends only when it is terminated, so
                 // the ReleaseConsole call below is reached only after registration or
                 // unregistration.
-                Thread.Sleep(-1); // Keep alive
+                Thread.Sleep(Timeout.Infinite); // Keep alive
             }
 
             if (args.Contains("/verbose"))
