@@ -267,20 +267,20 @@ namespace Sage.HR.Core.Extensions
             {
                 // E-mails are matched by type id in the same way: the last match for a type wins,
                 // and unmatched types are dropped. EmailType must not be null.
-                foreach (var phoneNumber in employeeResponse.EmailAddresses)
+                foreach (var emailAddress in employeeResponse.EmailAddresses)
                 {
-                    var getPhoneNumber = new GetEmployeeEmailAddress()
+                    var getEmailAddress = new GetEmployeeEmailAddress()
                     {
-                        Id = phoneNumber.Id,
-                        Email = phoneNumber.EmailAddress,
+                        Id = emailAddress.Id,
+                        Email = emailAddress.EmailAddress,
                     };
-                    if (phoneNumber.EmailType.Id == "Guid à definir")
+                    if (emailAddress.EmailType.Id == "Guid à definir")
                     {
-                        employee.PersEmail = getPhoneNumber;
+                        employee.PersEmail = getEmailAddress;
                     }
-                    else if (phoneNumber.EmailType.Id == "1316c18b-a865-fd91-c16e-aab0e7c9fd87")
+                    else if (emailAddress.EmailType.Id == "1316c18b-a865-fd91-c16e-aab0e7c9fd87")
                     {
-                        employee.ProEmail = getPhoneNumber;
+                        employee.ProEmail = getEmailAddress;
                     }
 
                 }
