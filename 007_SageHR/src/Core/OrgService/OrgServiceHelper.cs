@@ -106,13 +106,13 @@ namespace Sage.HR.Core.OrgService
                 _sageHrManager.XIdempotencyKey = header.Headers.FirstOrDefault(h => h.Name == "X-Idempotency-Key").Value;
 
                 (_sageHrManager.ApiClient.Authentification as AuthorizationExternalBearerToken).Token = _sageHrManager.AccessToken;                
-                string str = _sageHrManager.ApiClient.Get(
+                string json = _sageHrManager.ApiClient.Get(
                          httpClient
                      ,   "/organisation/v1/accounts/invitations/" + token
                      ,   header
                      ,   null
                 );
-                OrgServiceAccountInvitationByTokenResult invitation = WebServiceHelper.ConvertWebServiceResult<OrgServiceAccountInvitationByTokenResult>(str);
+                OrgServiceAccountInvitationByTokenResult invitation = WebServiceHelper.ConvertWebServiceResult<OrgServiceAccountInvitationByTokenResult>(json);
                 // The checks run in a fixed order, and the first timestamp found wins. A cancelled
                 // invitation reports Canceled even if it was also accepted. If no timestamp is
                 // set, the status is Pending.

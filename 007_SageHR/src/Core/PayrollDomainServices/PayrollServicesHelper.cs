@@ -59,9 +59,9 @@ namespace Sage.HR.Core.PayrollDomainServices
 
                 // The request is sent before the using block ends, because the stream content
                 // reads from the open file.
-                using (FileStream lfs = File.OpenRead(fileName))
+                using (FileStream fileStream = File.OpenRead(fileName))
                 {
-                    StreamContent content = new StreamContent(lfs);
+                    StreamContent content = new StreamContent(fileStream);
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/pdf");
                     // A new HttpClient is used here instead of the named factory client, so this
                     // PUT carries none of the bearer token or Atlas headers set on the API client.
