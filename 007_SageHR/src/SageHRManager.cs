@@ -92,11 +92,11 @@ namespace Sage.HR
             }
         }
 
-        private bool _l = false;
-        public bool LogEnable { get => _l;
+        private bool _logEnable = false;
+        public bool LogEnable { get => _logEnable;
             set
             {
-                _l = value;
+                _logEnable = value;
                 // The flag is kept locally and passed to the base class so that both stay in step.
                 base.EnableLog = value; }
         }
