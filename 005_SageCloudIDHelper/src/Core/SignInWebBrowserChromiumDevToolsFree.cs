@@ -86,10 +86,10 @@ namespace Sage.CloudID.Helper.Core
             {
                 if (e.IsSuccess)
                 {
-                    WebView2 style = (WebView2)sender;
-                    style.CoreWebView2.Settings.AreDevToolsEnabled = false;
-                    style.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
-                    style.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = false;
+                    WebView2 view = (WebView2)sender;
+                    view.CoreWebView2.Settings.AreDevToolsEnabled = false;
+                    view.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
+                    view.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = false;
                 }
             };
 
