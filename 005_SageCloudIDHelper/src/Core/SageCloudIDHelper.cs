@@ -201,19 +201,19 @@ namespace Sage.CloudID.Helper.Core
 
                     // Start auth request
                     _cancellationTokenSource = new CancellationTokenSource();
-                    // And ... finally ... the method to call ... and the result is in authoriszationResult
-                    var authoriszationResult = await oauth.AuthoriseAsync(clientFactory, _audience, _options, _cancellationTokenSource.Token);
+                    // And ... finally ... the method to call ... and the result is in authorisationResult
+                    var authorisationResult = await oauth.AuthoriseAsync(clientFactory, _audience, _options, _cancellationTokenSource.Token);
 
 
                     // A null result counts as rejection; only thrown exceptions get a more
                     // specific message.
-                    if (authoriszationResult == null)
+                    if (authorisationResult == null)
                     {
                         LastError = "Authorisation failed or was rejected";
                         return false;
                     }
                     // Authorisation Result Success, now store access Token
-                    _accessToken = authoriszationResult.AccessToken;
+                    _accessToken = authorisationResult.AccessToken;
 
                     //Refresh Token optional
                     RefreshToken refreshToken = _tokenStorage!.RefreshTokenStorage.Read(_clientID, GetScope(), _audience, _options?.StoragePartition);
