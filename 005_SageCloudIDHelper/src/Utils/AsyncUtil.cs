@@ -22,17 +22,17 @@ namespace Sage.CloudID.Helper.Utils
         /// Blocks until the task finishes and rethrows its first exception unwrapped, not as an
         /// AggregateException.
         /// </summary>
-        public static void RunSync(Func<Task> task)
+        public static void RunSync(Func<Task> function)
         {
-            _taskFactory.StartNew(task)
+            _taskFactory.StartNew(function)
                         .Unwrap()
                         .GetAwaiter()
                         .GetResult();
         }
 
-        public static TResult RunSync<TResult>(Func<Task<TResult>> task)
+        public static TResult RunSync<TResult>(Func<Task<TResult>> function)
         {
-            return _taskFactory.StartNew(task)
+            return _taskFactory.StartNew(function)
                                .Unwrap()
                                .GetAwaiter()
                                .GetResult();
