@@ -96,9 +96,7 @@ namespace Sage.CloudID.Helper.Utils
 
             var thread = new Thread(() =>
             {
-                var dispatcher = Dispatcher.CurrentDispatcher;
-
-                dispatcher.InvokeAsync(async () =>
+                Dispatcher.CurrentDispatcher.InvokeAsync(async () =>
                 {
                     try
                     {
