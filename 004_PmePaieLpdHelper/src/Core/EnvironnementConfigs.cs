@@ -35,8 +35,7 @@ namespace PmePaieLpdHelper.Core
         /// </summary>
         public string UrlSalarie()
         {
-            var rootUrl = GetRootUrl();
-            return rootUrl;
+            return GetRootUrl();
         }
         public string UrlActivate()
         {
@@ -45,20 +44,17 @@ namespace PmePaieLpdHelper.Core
         }
         public string UrlBulletins()
         {
-            var rootUrl = GetRootUrl();
-            return rootUrl;
+            return GetRootUrl();
         }
 
         public string UrlControleSalarie()
         {
-            var rootUrl = GetRootUrl();
-            return rootUrl;
+            return GetRootUrl();
         }
 
         public string urlToken()
         {
-            var rootUrl = GetRootUrl();
-            return rootUrl;
+            return GetRootUrl();
         }
         public EnvironnementConfigs(EnEnvironement env)
         {
