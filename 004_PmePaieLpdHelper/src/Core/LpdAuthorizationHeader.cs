@@ -24,9 +24,9 @@ namespace PmePaieLpdHelper.Core {
             // The key goes on this request only, so a second call does not add it to the client again.
             var request = new HttpRequestMessage(new HttpMethod("GET"), "/subscriptions/token");
             request.Headers.Add("X-Gravitee-Api-Key", ApiKey);
-            var x = client.SendAsync(request).Result;
+            var response = client.SendAsync(request).Result;
             JavaScriptSerializer ser = new JavaScriptSerializer();
-            this.Token = (string)ser.Deserialize(x.Content.ReadAsStringAsync().Result, typeof(string));
+            this.Token = (string)ser.Deserialize(response.Content.ReadAsStringAsync().Result, typeof(string));
         }
 
         /// <summary>

@@ -41,46 +41,46 @@ namespace PmePaieLpdHelper.Core.ControleSalarie
                 //appel gravite
                 HttpClient client = _httpClientFactory.CreateClient("ControleSalarieHelper");
                 var apiHeader = new LpdHeader.ApiLpdHeader(_LpdHelperManager.ApiKey);
-                ControleSalarieResponse p = WebServiceHelper.ConvertWebServiceResult<ControleSalarieResponse>(_LpdHelperManager.ApiClient.Get(client, "/interco/annuaire-salaries/" + _LpdHelperManager.request_id + "/status", apiHeader));
+                ControleSalarieResponse response = WebServiceHelper.ConvertWebServiceResult<ControleSalarieResponse>(_LpdHelperManager.ApiClient.Get(client, "/interco/annuaire-salaries/" + _LpdHelperManager.request_id + "/status", apiHeader));
 
                 // Only the fields copied here reach the caller.
                 ControleSalarieSocieteResult result = new ControleSalarieSocieteResult
                 {
-                    request_id=p.request_id,
-                    statut=p.statut
-                };//on met dans result les args de p
+                    request_id=response.request_id,
+                    statut=response.statut
+                };//on met dans result les args de response
                 //si pas de compagnes on ignore sinon pour chaque compagnie on ajout les resultat avec cet employée 
-                if (p.companies != null)             
+                if (response.companies != null)             
                 {
                     // Companies, employees and anomalies are appended in the order they are read.
                     // That is why result.companies[i] and employees[j] refer to the entries just
                     // added.
-                    for (int i = 0; i < p.companies.Count; i++)
+                    for (int i = 0; i < response.companies.Count; i++)
                     {
                         ControleSalarieCompaniesResult pc = new ControleSalarieCompaniesResult();
-                        pc.siret = p.companies[i].siret;
-                        pc.success = p.companies[i].success;
-                        pc.error = p.companies[i].error;
-                        pc.code = p.companies[i].code;
+                        pc.siret = response.companies[i].siret;
+                        pc.success = response.companies[i].success;
+                        pc.error = response.companies[i].error;
+                        pc.code = response.companies[i].code;
 
                         result.companies.Add(pc);
 
                         // Each company's employees list and each employee's anomalies list must be
                         // non-null. A null list throws, and the method then returns null, losing
                         // the partial result.
-                        for (int j = 0; j < p.companies[i].employees.Count; j++)
+                        for (int j = 0; j < response.companies[i].employees.Count; j++)
                         {
                             ControleSalarieemployeesResult pe = new ControleSalarieemployeesResult();
-                            pe.identifier = p.companies[i].employees[j].identifier;
+                            pe.identifier = response.companies[i].employees[j].identifier;
                             result.companies[i].employees.Add(pe);
                             
-                            for (int k=0; k< p.companies[i].employees[j].anomalies.Count; k++) {
+                            for (int k=0; k< response.companies[i].employees[j].anomalies.Count; k++) {
                                 ControleSalarieAnomalieResult pa = new ControleSalarieAnomalieResult();
-                                pa.champInvalide = p.companies[i].employees[j].anomalies[k].champInvalide;
-                                pa.champInvalideDetail = p.companies[i].employees[j].anomalies[k].champInvalideDetail;
-                                pa.champManquant = p.companies[i].employees[j].anomalies[k].champManquant;
-                                pa.doublon= p.companies[i].employees[j].anomalies[k].doublon;
-                                pa.nomChamp= p.companies[i].employees[j].anomalies[k].nomChamp;
+                                pa.champInvalide = response.companies[i].employees[j].anomalies[k].champInvalide;
+                                pa.champInvalideDetail = response.companies[i].employees[j].anomalies[k].champInvalideDetail;
+                                pa.champManquant = response.companies[i].employees[j].anomalies[k].champManquant;
+                                pa.doublon= response.companies[i].employees[j].anomalies[k].doublon;
+                                pa.nomChamp= response.companies[i].employees[j].anomalies[k].nomChamp;
                                 result.companies[i].employees[j].anomalies.Add(pa);
                             }
                         }

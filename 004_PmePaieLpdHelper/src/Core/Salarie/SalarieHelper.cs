@@ -40,10 +40,10 @@ namespace PmePaieLpdHelper.Core.Salarie
                 HttpClient client = _httpClientFactory.CreateClient("SalarieHelper");
                 var apiHeader = new LpdHeader.ApiLpdHeader(_LpdHelperManager.ApiKey);
                 //envoie dans body de l'api+info body
-                var p = _LpdHelperManager.ApiClient.Put(client, "/interco/annuaire-salaries", apiHeader,null, salariesociete.SynchroniseSalarie());
+                var response = _LpdHelperManager.ApiClient.Put(client, "/interco/annuaire-salaries", apiHeader,null, salariesociete.SynchroniseSalarie());
                 // The response is parsed twice, once for each field. An unparsable body makes this
                 // throw and ends in the general catch.
-                var result = new SalarieResponse { request_id=WebServiceHelper.ConvertWebServiceResult<SalarieResponse>(p).request_id, statut= WebServiceHelper.ConvertWebServiceResult<SalarieResponse>(p).statut };
+                var result = new SalarieResponse { request_id=WebServiceHelper.ConvertWebServiceResult<SalarieResponse>(response).request_id, statut= WebServiceHelper.ConvertWebServiceResult<SalarieResponse>(response).statut };
                 //récupère le résultat de la requête
                 return result.request_id;
             } catch (HttpRequestException e) {

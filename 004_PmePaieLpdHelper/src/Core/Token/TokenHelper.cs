@@ -37,10 +37,10 @@ namespace PmePaieLpdHelper.Core.Token
                 HttpClient client = _httpClientFactory.CreateClient("TokenHelper");
                 var apiHeader = new LpdHeader.ApiLpdHeader(_LpdHelperManager.ApiKey);
                 //appel a l api la methode interco/token avec un get
-                TokenResponse p = WebServiceHelper.ConvertWebServiceResult<TokenResponse>(_LpdHelperManager.ApiClient.Get(client, "interco/token", apiHeader));
-                // If the body could not be parsed, p is null and this line throws. The general
+                TokenResponse response = WebServiceHelper.ConvertWebServiceResult<TokenResponse>(_LpdHelperManager.ApiClient.Get(client, "interco/token", apiHeader));
+                // If the body could not be parsed, response is null and this line throws. The general
                 // catch below then returns null.
-                ITokenResponse result = new TokenResult { idToken = p.idToken, expire = p.expire };
+                ITokenResponse result = new TokenResult { idToken = response.idToken, expire = response.expire };
                 return result.idToken;
             } catch (HttpRequestException e) {
                 Logger.Error(new ApiClientException(_LpdHelperManager.ApiClient.LastHttpCode, _LpdHelperManager.ApiClient.LastHttpErrorMessage, e));
