@@ -78,9 +78,9 @@ namespace PmePaieLpdHelper.Core.Extensions
         /// </summary>
         public static string GetStringFile(IBulletins bulletins) {
             JavaScriptSerializer serialize = new JavaScriptSerializer();            
-            var t = new SerializeBulletin(bulletins.nameGroup, bulletins.period, bulletins.dateDocument, bulletins.companies);
+            var serializeBulletin = new SerializeBulletin(bulletins.nameGroup, bulletins.period, bulletins.dateDocument, bulletins.companies);
 
-            return serialize.Serialize(t);
+            return serialize.Serialize(serializeBulletin);
         }
 
         public static BulletinsBody EnvoiBulletins(this IBulletins bulletins ) {
