@@ -9,11 +9,11 @@ namespace PmePaieLpdHelper.Core.Extensions  {
         /// Builds the directory request body, keeping the order of companies and employees.
         /// </summary>
         public static SalarieCreateBody SynchroniseSalarie(this ISalarieSociete salariesociete)  {
-            SalarieCreateBody s = new SalarieCreateBody();
+            SalarieCreateBody body = new SalarieCreateBody();
 
 
 
-            // If there are no companies, s.companies stays null instead of becoming an empty
+            // If there are no companies, body.companies stays null instead of becoming an empty
             // array.
             for (int i=0; i< salariesociete.companies.Length; i++) {
                 SalarieCompanies sc = new SalarieCompanies();
@@ -23,14 +23,14 @@ namespace PmePaieLpdHelper.Core.Extensions  {
                 // The array grows by one per company. For three companies it is rebuilt at sizes
                 // 1, 2 and 3. Because of this, index i always matches the company just added.
                 if (i==0) {
-                    s.companies = new SalarieCompanies[1];
-                    s.companies[i] =sc;
+                    body.companies = new SalarieCompanies[1];
+                    body.companies[i] =sc;
                 }
                 else {
                     //ToList transformation en liste, Add(Element dans la liste), ToArray transformation en tableau.
-                    var l = s.companies.ToList();
+                    var l = body.companies.ToList();
                     l.Add(sc);
-                    s.companies = l.ToArray();
+                    body.companies = l.ToArray();
 
                 }
 
@@ -55,16 +55,16 @@ namespace PmePaieLpdHelper.Core.Extensions  {
                     //si c'est le premier entré dans la liste alors on initialise le premier chemin sinon c add sur le premier
 
                     if (j==0) {
-                        // Uses s.companies[i], which is valid only because company i was appended
+                        // Uses body.companies[i], which is valid only because company i was appended
                         // just above.
-                        s.companies[i].employees = new SalarieItem[1];
-                        s.companies[i].employees[0]=sa;
+                        body.companies[i].employees = new SalarieItem[1];
+                        body.companies[i].employees[0]=sa;
                     }
                     else {
                         //ToList transformation en liste, Add(Element dans la liste), ToArray transformation en tableau.
-                        var l = s.companies[i].employees.ToList();
+                        var l = body.companies[i].employees.ToList();
                         l.Add(sa);
-                        s.companies[i].employees = l.ToArray();
+                        body.companies[i].employees = l.ToArray();
 
                     }
                 }
@@ -73,7 +73,7 @@ namespace PmePaieLpdHelper.Core.Extensions  {
 
 
 
-            return s; 
+            return body; 
         }
     }
 }
